@@ -228,8 +228,7 @@ namespace SelteRa
             this.actions[(int)Inputs.PlayerNoseUpDown] = new Action(Keys.None, Buttons.LeftThumbstickDown);
             this.actions[(int)Inputs.PlayerTiltLeftRight] = new Action(Keys.None, Buttons.RightThumbstickLeft);
 
-            // Fire1 and Fire2 share the Space key, but Debounce and IsDown never read keys, so
-            // this has no effect through these methods.
+            // Fire1 and Fire2 share the Space key with MenuSelect.
             this.actions[(int)Inputs.Fire1] = new Action(Keys.Space, Buttons.RightTrigger);
             this.actions[(int)Inputs.Fire2] = new Action(Keys.Space, Buttons.RightShoulder);
 
@@ -278,8 +277,8 @@ namespace SelteRa
         }
 
         /// <summary>
-        /// Copies the current pad states into the previous states for all four controllers, so no
-        /// control reports a fresh press until it is released and pressed again.
+        /// Copies the current pad and keyboard states into the previous states for all four
+        /// controllers, so no control reports a fresh press until it is released and pressed again.
         /// </summary>
         public void DebounceAll()
         {
@@ -288,6 +287,7 @@ namespace SelteRa
                 // Assumes both state arrays hold at least four entries, one for each PlayerIndex.
                 Program.Game.OldGamePadState[i] = Program.Game.GamePadState[i];
             }
+            Program.Game.OldKeyboardState = Program.Game.KeyboardState;
         }
 
         public bool IsButtonDown(GamePadState gamePadState, Buttons button, float deadzone)
@@ -354,9 +354,8 @@ namespace SelteRa
 
         /// <summary>
         /// True only on the frame the bound pad control goes from up to down, comparing the current
-        /// state with the previous one. The key binding is read but never tested, so keyboard
-        /// presses do not count here. Either bound control triggers it, and button1 is checked
-        /// first.
+        /// state with the previous one. The key binding counts for player one, the keyboard's
+        /// player. Any bound control triggers it; the key is checked first, then button1.
         /// </summary>
         public bool Debounce(PlayerIndex playerIndex, Inputs input)
         {
@@ -364,6 +363,10 @@ namespace SelteRa
             Buttons button1 = this.actions[(int)input].Button1;
             Buttons button2 = this.actions[(int)input].Button2;
             float deadzone = this.actions[(int)input].Deadzone;
+
+            if (key != Keys.None && playerIndex == PlayerIndex.One)
+                if (Program.Game.KeyboardState.IsKeyDown(key) && !Program.Game.OldKeyboardState.IsKeyDown(key))
+                    return true;
 
             // NoButton is 0, so an action bound only to a key or left unbound skips the pad check
             // entirely.
@@ -398,7 +401,7 @@ namespace SelteRa
 
         /// <summary>
         /// Level check rather than edge check, so it stays true for as long as the control is held.
-        /// As in Debounce, the key binding is not consulted.
+        /// As in Debounce, the key binding counts for player one.
         /// </summary>
         public bool IsDown(PlayerIndex playerIndex, Inputs input)
         {
@@ -406,6 +409,9 @@ namespace SelteRa
             Buttons button1 = this.actions[(int)input].Button1;
             Buttons button2 = this.actions[(int)input].Button2;
             float deadzone = this.actions[(int)input].Deadzone;
+
+            if (key != Keys.None && playerIndex == PlayerIndex.One && Program.Game.KeyboardState.IsKeyDown(key))
+                return true;
 
             if (button1 > NoButton)
                 if (IsButtonDown(Program.Game.GamePadState[(int)playerIndex], button1, deadzone))

@@ -34,6 +34,8 @@ namespace SelteRa
 		private bool spriteFontLarge;	// True if SpriteFont is the larger version, used on non HD displays
 		private GamePadState[] gamePadState;
 		private GamePadState[] oldGamePadState;
+		private KeyboardState keyboardState;
+		private KeyboardState oldKeyboardState;
 		private SaveLoad saveload;
 		private SaveLoadMessage saveloadMessage;
 		private Random rand;
@@ -80,6 +82,8 @@ namespace SelteRa
 		public bool SpriteFontLarge { get { return spriteFontLarge; } }	// True if SpriteFont is the larger version, used on non HD displays
 		public GamePadState[] GamePadState { get { return gamePadState; } }
 		public GamePadState[] OldGamePadState { get { return oldGamePadState; } }
+		public KeyboardState KeyboardState { get { return keyboardState; } set { keyboardState = value; } }
+		public KeyboardState OldKeyboardState { get { return oldKeyboardState; } set { oldKeyboardState = value; } }
 		public SaveLoad SaveLoad { get { return saveload; } }
 		public SaveLoadMessage SaveLoadMessage { get { return saveloadMessage; } }
 		public Random Rand { get { return rand; } }
@@ -526,6 +530,7 @@ namespace SelteRa
 				{
 					gamePadState[player] = GamePad.GetState((PlayerIndex)player, GamePadDeadZone.IndependentAxes);
 				}
+				keyboardState = Keyboard.GetState();
 
 				screenFade.Update(false);
 
@@ -633,6 +638,7 @@ namespace SelteRa
 				{
 					oldGamePadState[player] = gamePadState[player];
 				}
+				oldKeyboardState = keyboardState;
 
 				updateTicks = watch.ElapsedTicks - ticks;
 			}

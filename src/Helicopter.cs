@@ -234,7 +234,7 @@ namespace SelteRa
         /// </summary>
         public ResourceTextures.Assets NameAsset()
         {
-            return ResourceTextures.Assets.NameHeli1 + index; 
+            return ResourceTextures.Assets.NamesHeli1 + index; 
         }
     }
 }

@@ -97,7 +97,7 @@ namespace SelteRa
         public void Reset()
         {
             // Create pickups for challenges only
-            if (Program.Game.GameDetails.GameType == GameDetails.GameTypes.Challenges)
+            if (Program.Game.GameDetails.GameType == GameDetails.GameTypes.Normal)
                 CreatePickups();
             else
                 pickups = null; // Set as if no pickups

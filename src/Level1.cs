@@ -114,7 +114,7 @@ namespace SelteRa
             CreateBaseRoomObjects();
 
             //Free Flight object
-            if (Program.Game.GameDetails.GameType == GameDetails.GameTypes.FreeFlight)
+            if (Program.Game.GameDetails.GameType == GameDetails.GameTypes.Normal)
             {
                 // Raised 0.005 above the pad position, matching the lift given to floor-level room
                 // objects.

@@ -134,7 +134,7 @@ namespace SelteRa
             // NumBaseRoomObjects - 1.
             CreateBaseRoomObjects();
 
-            if (Program.Game.GameDetails.GameType == GameTypes.Challenge)
+            if (Program.Game.GameDetails.GameType == GameDetails.GameTypes.Normal)
             {
                 // The pad mesh is lifted 0.005 above the pickup position so it does not sit
                 // exactly on the floor or worktop surface it rests on, while the landing pad

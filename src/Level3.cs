@@ -120,7 +120,7 @@ namespace SelteRa
 
             // Outside Play mode, the landing pad and touch pad slots stay null. Any code that
             // walks RoomObjects has to cope with those null entries.
-            if (Program.Game.GameDetails.GameType == GameDetails.GameTypes.Play)
+            if (Program.Game.GameDetails.GameType == GameDetails.GameTypes.Normal)
             {
                 // The pad mesh is raised 0.005 above the pickup position, the same lift the skirts
                 // and furniture get from the floor.
@@ -216,9 +216,9 @@ namespace SelteRa
                 // and 2 in order. This branch does not pass a room-object slot.
                 case 2:
                     Pickups = new Pickup[23];
-                    Pickups[0] = new PickupTouchPad(touchPadPos[padIndex++]);
-                    Pickups[1] = new PickupTouchPad(touchPadPos[padIndex++]);
-                    Pickups[2] = new PickupTouchPad(touchPadPos[padIndex++]);
+                    Pickups[0] = new PickupTouchPad(touchPadPos[padIndex++], -1);
+                    Pickups[1] = new PickupTouchPad(touchPadPos[padIndex++], -1);
+                    Pickups[2] = new PickupTouchPad(touchPadPos[padIndex++], -1);
 
                     Vector3 pickupCircleRotPos = new Vector3(-0.66f, 1.2f, -0.84f);
                     float pickupCircleRotRad = 0.4f;
@@ -296,7 +296,7 @@ namespace SelteRa
                     // In this branch the touch pads are spread through the sequence instead of
                     // grouped. The first pad uses touchPadPos entry 0, and the second one, further
                     // down, uses entry 1.
-                    Pickups[3] = new PickupTouchPad(touchPadPos[padIndex++]);
+                    Pickups[3] = new PickupTouchPad(touchPadPos[padIndex++], -1);
                     // Ordered targets appear in the list as indices 4, 6, 8, 11 and 12.
                     Pickups[4] = new PickupTargetOrder(new Vector3(-1.56f, 1.0f, 0.2000011f), new Vector3(-0, -0, 0), false);
                     Pickups[5] = new PickupStar(new Vector3(-0.23f, 0.75f, -0.4099999f));
@@ -304,7 +304,7 @@ namespace SelteRa
                     Pickups[7] = new PickupStar(new Vector3(-0.23f, 0.75f, -1.27f));
                     Pickups[8] = new PickupTargetOrder(new Vector3(-1.56f, 1.0f, -1.899999f), new Vector3(-0, -0, 0), false);
                     Pickups[9] = new PickupStar(new Vector3(-1.58f, 0.3f, -3.24f));
-                    Pickups[10] = new PickupTouchPad(touchPadPos[padIndex++]);
+                    Pickups[10] = new PickupTouchPad(touchPadPos[padIndex++], -1);
                     Pickups[11] = new PickupTargetOrder(new Vector3(0.67f, 1.19f, -3.32f), new Vector3(-1.570796f, -0, 0), false);
                     Pickups[12] = new PickupTargetOrder(new Vector3(1.19f, 1.71f, -3.32f), new Vector3(-1.570796f, -0, 0), false);
                     // These eight hoops form a ring of radius about 0.4 around (0.98, -1.91). Each

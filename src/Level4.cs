@@ -136,7 +136,7 @@ namespace SelteRa
 
             // The landing pad and touch pads are placed only when the game type is Level. Other
             // game types get just the furniture.
-            if (Program.Game.GameDetails.GameType == GameTypes.Level)
+            if (Program.Game.GameDetails.GameType == GameDetails.GameTypes.Normal)
             {
                 // The pad is raised 0.005 above its pickup position, so a pad on the floor (y = 0)
                 // sits just above the floor mesh.

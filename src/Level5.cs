@@ -195,7 +195,7 @@ namespace SelteRa
             // fills slots 0 to NumBaseRoomObjects - 1 directly and writes no pad slots.
             CreateBaseRoomObjects();
 
-            if(Program.Game.GameDetails.GameType == GameConstants.GameTypes.Classic)
+            if(Program.Game.GameDetails.GameType == GameDetails.GameTypes.Normal)
             {
                 // The pad mesh is raised 0.005 above the landing spot, the same lift the
                 // floor-standing furniture gets, so it does not sit flush in the floor. The

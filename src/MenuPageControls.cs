@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Net;
 
 namespace SelteRa
 {
@@ -164,9 +163,8 @@ namespace SelteRa
             this.Options[(int)ControlTypes.RCControlMirror].FlagMask |= Option.FlagMasks.Invisible;
 
             this.FlagMask |= OptionList.FlagMasks.Horizontal;
-            // Clearing VerticalListFit keeps the base list from fitting itself vertically, which a
-            // horizontal list does not need.
-            this.FlagMask &= ~OptionList.FlagMasks.VerticalListFit;
+            // With Wrap cleared, the choice stops at the first and last layout, as the arrows show.
+            this.FlagMask &= ~OptionList.FlagMasks.Wrap;
 
             this.referenceGamepad = new HUDReference(-223, -155, HUDReference.PointMasks.HUDCentreX | HUDReference.PointMasks.HUDCentreY);
             this.referenceName = new HUDReference(0, 60, HUDReference.PointMasks.HUDRight | HUDReference.PointMasks.HUDTop);
@@ -364,28 +362,28 @@ namespace SelteRa
                 case ControlTypes.Standard:
                     // Only slot 0 of each action is rebound. Any other slots keep their previous
                     // bindings.
-                    actionInput.Actions[(int)Game.ActionIndexs.RollLeftRightLeft].Set(0, Buttons.RightThumbstickDown);
-                    actionInput.Actions[(int)Game.ActionIndexs.RollLeftRightRight].Set(0, Buttons.LeftThumbstickLeft);
-                    actionInput.Actions[(int)Game.ActionIndexs.YawLeftRightLeft].Set(0, Buttons.LeftThumbstickDown);
-                    actionInput.Actions[(int)Game.ActionIndexs.YawLeftRightRight].Set(0, Buttons.RightThumbstickRight);
+                    actionInput.Actions[(int)ActionInput.Inputs.PlayerThrottle].Set(0, Buttons.RightThumbstickDown);
+                    actionInput.Actions[(int)ActionInput.Inputs.PlayerTurnLeftRight].Set(0, Buttons.LeftThumbstickLeft);
+                    actionInput.Actions[(int)ActionInput.Inputs.PlayerNoseUpDown].Set(0, Buttons.LeftThumbstickDown);
+                    actionInput.Actions[(int)ActionInput.Inputs.PlayerTiltLeftRight].Set(0, Buttons.RightThumbstickRight);
                     break;
                 case ControlTypes.StandardMirror:
-                    actionInput.Actions[(int)Game.ActionIndexs.RollLeftRightLeft].Set(0, Buttons.LeftThumbstickDown);
-                    actionInput.Actions[(int)Game.ActionIndexs.RollLeftRightRight].Set(0, Buttons.RightThumbstickRight);
-                    actionInput.Actions[(int)Game.ActionIndexs.YawLeftRightLeft].Set(0, Buttons.RightThumbstickDown);
-                    actionInput.Actions[(int)Game.ActionIndexs.YawLeftRightRight].Set(0, Buttons.LeftThumbstickLeft);
+                    actionInput.Actions[(int)ActionInput.Inputs.PlayerThrottle].Set(0, Buttons.LeftThumbstickDown);
+                    actionInput.Actions[(int)ActionInput.Inputs.PlayerTurnLeftRight].Set(0, Buttons.RightThumbstickRight);
+                    actionInput.Actions[(int)ActionInput.Inputs.PlayerNoseUpDown].Set(0, Buttons.RightThumbstickDown);
+                    actionInput.Actions[(int)ActionInput.Inputs.PlayerTiltLeftRight].Set(0, Buttons.LeftThumbstickLeft);
                     break;
                 case ControlTypes.RCControl:
-                    actionInput.Actions[(int)Game.ActionIndexs.RollLeftRightLeft].Set(0, Buttons.LeftThumbstickDown);
-                    actionInput.Actions[(int)Game.ActionIndexs.RollLeftRightRight].Set(0, Buttons.LeftThumbstickLeft);
-                    actionInput.Actions[(int)Game.ActionIndexs.YawLeftRightLeft].Set(0, Buttons.RightThumbstickDown);
-                    actionInput.Actions[(int)Game.ActionIndexs.YawLeftRightRight].Set(0, Buttons.RightThumbstickRight);
+                    actionInput.Actions[(int)ActionInput.Inputs.PlayerThrottle].Set(0, Buttons.LeftThumbstickDown);
+                    actionInput.Actions[(int)ActionInput.Inputs.PlayerTurnLeftRight].Set(0, Buttons.LeftThumbstickLeft);
+                    actionInput.Actions[(int)ActionInput.Inputs.PlayerNoseUpDown].Set(0, Buttons.RightThumbstickDown);
+                    actionInput.Actions[(int)ActionInput.Inputs.PlayerTiltLeftRight].Set(0, Buttons.RightThumbstickRight);
                     break;
                 case ControlTypes.RCControlMirror:
-                    actionInput.Actions[(int)Game.ActionIndexs.RollLeftRightLeft].Set(0, Buttons.RightThumbstickDown);
-                    actionInput.Actions[(int)Game.ActionIndexs.RollLeftRightRight].Set(0, Buttons.RightThumbstickRight);
-                    actionInput.Actions[(int)Game.ActionIndexs.YawLeftRightLeft].Set(0, Buttons.LeftThumbstickDown);
-                    actionInput.Actions[(int)Game.ActionIndexs.YawLeftRightRight].Set(0, Buttons.LeftThumbstickLeft);
+                    actionInput.Actions[(int)ActionInput.Inputs.PlayerThrottle].Set(0, Buttons.RightThumbstickDown);
+                    actionInput.Actions[(int)ActionInput.Inputs.PlayerTurnLeftRight].Set(0, Buttons.RightThumbstickRight);
+                    actionInput.Actions[(int)ActionInput.Inputs.PlayerNoseUpDown].Set(0, Buttons.LeftThumbstickDown);
+                    actionInput.Actions[(int)ActionInput.Inputs.PlayerTiltLeftRight].Set(0, Buttons.LeftThumbstickLeft);
                     break;
             }
         }

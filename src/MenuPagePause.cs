@@ -65,7 +65,7 @@ namespace SelteRa
             Options[(int) Items.SelectHelicopter].FlagMask |= Option.FlagMasks.Disabled;
             Options[(int) Items.Tips].FlagMask |= Option.FlagMasks.Disabled;
 
-            if (Program.Game.GameDetails.GameType == GameDetails.GameTypes.Standard)
+            if (Program.Game.GameDetails.GameType == GameDetails.GameTypes.Normal)
             {
                 // Enable
                 Options[(int) Items.RestartChallenge].FlagMask &= ~Option.FlagMasks.Disabled;

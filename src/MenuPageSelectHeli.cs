@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 
 namespace SelteRa
@@ -57,8 +56,9 @@ namespace SelteRa
             }
             IconMask = MenuStatusbar.IconMasks.BackMainMenu | MenuStatusbar.IconMasks.BuyGame | MenuStatusbar.IconMasks.Select;
             FlagMask |= OptionList.FlagMasks.Horizontal;
-            // Horizontal makes left and right change the choice.
-            FlagMask &= ~OptionList.FlagMasks.AlignXCamera;
+            // Horizontal makes left and right change the choice. With Wrap cleared, it stops at the
+            // first and last helicopter, as the arrows show.
+            FlagMask &= ~OptionList.FlagMasks.Wrap;
 
             referenceName = new HUDReference(0, 60, HUDReference.PointMasks.HUDRight | HUDReference.PointMasks.HUDTop);
             referenceDetails = new HUDReference(20, 110, HUDReference.PointMasks.HUDLeft | HUDReference.PointMasks.HUDTop);
@@ -157,8 +157,9 @@ namespace SelteRa
         {
             for (int i = 0; i < Options.Length; i++)
             {
-                // Hide is cleared on every option so that each one can be reached again.
-                Options[i].FlagMask &= ~Option.FlagMasks.Hide;
+                // GreyHighlight is cleared on every option, so a helicopter that has become
+                // unlocked since the last Reset loses its grey state.
+                Options[i].FlagMask &= ~Option.FlagMasks.GreyHighlight;
                 if (Program.Game.Helicopters[i].Details.IsLocked())
                 {
                     Options[i].FlagMask |= Option.FlagMasks.GreyHighlight;

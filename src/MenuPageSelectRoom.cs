@@ -241,10 +241,10 @@ namespace SelteRa
 
             IconMask = MenuStatusbar.IconMasks.BackHelicopter | MenuStatusbar.IconMasks.BuyGame | MenuStatusbar.IconMasks.Select;
 
-            // Selection moves left and right. With Cycle cleared, it stops at the first and last
+            // Selection moves left and right. With Wrap cleared, it stops at the first and last
             // room instead of wrapping, which is why an arrow can disappear at either end.
             FlagMask |= OptionList.FlagMasks.Horizontal;
-            FlagMask &= ~OptionList.FlagMasks.Cycle;
+            FlagMask &= ~OptionList.FlagMasks.Wrap;
 
             referenceName = new HUDReference(0, 60, HUDReference.PointMasks.HUDRight | HUDReference.PointMasks.HUDTop);
             referenceDetails = new HUDReference(200, 130, HUDReference.PointMasks.HUDLeft | HUDReference.PointMasks.HUDTop);
@@ -488,7 +488,7 @@ namespace SelteRa
 
             // The statistics panel is drawn only for this game type. Other types show only the
             // name, the arrows and the locked notice.
-            if (Program.Game.GameDetails.GameType == GameDetails.GameTypes.Cyroria)
+            if (Program.Game.GameDetails.GameType == GameDetails.GameTypes.Normal)
             {
                 if (bool0 == true)
                 {

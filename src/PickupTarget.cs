@@ -95,7 +95,7 @@ namespace SelteRa
         {
             Pos = pos;
             MatrixPos = Matrix.CreateTranslation(pos);
-            Asset = small ? ResourceMeshes.Assets.TargetCube2 : ResourceMeshes.Assets.TargetCube1;
+            Asset = small ? ResourceMeshes.Assets.TargetSmall : ResourceMeshes.Assets.Target;
 
             radius = small ? CollisionRadiusSmall : CollisionRadius;
             depth = small ? CollisionDepthSmall : CollisionDepth;
@@ -107,7 +107,7 @@ namespace SelteRa
             matrixInverse = Matrix.Invert(matrixRot * MatrixPos);
 
             // A random start angle keeps neighbouring targets from spinning in step.
-            angleSpin = 360.0f * Helper.RandFloat() * Helper.Deg2Rad;
+            angleSpin = 360.0f * Helper.RandFloat() * Helper.ToRadians;
             hitSpin = 0.0f;
             hitSpinAngle = 0.0f;
         }
@@ -173,7 +173,7 @@ namespace SelteRa
         /// </summary>
         public void HitSpin(float direction)
         {
-            hitSpin = Helper.Deg2Rad * HitSpinSpeed;
+            hitSpin = Helper.ToRadians * HitSpinSpeed;
             if (direction < 0)
             {
                 hitSpin = -hitSpin;
@@ -202,7 +202,7 @@ namespace SelteRa
                 }
             }
 
-            angleSpin = Helper.ModPI(angleSpin + Helper.Deg2Rad * SpinSpeed * Game.updateTimeScale);
+            angleSpin = Helper.ModPI(angleSpin + Helper.ToRadians * SpinSpeed * Game.updateTimeScale);
             // Local spin about X comes first, then the hit yaw, then the placement rotation and
             // finally the translation.
             Matrix = Matrix.CreateRotationX(angleSpin) * Matrix.CreateRotationY(hitSpinAngle) * matrixRot * MatrixPos;

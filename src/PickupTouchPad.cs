@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Microsoft.Xna.Framework;
-using VerletHeliGame;
 
 namespace SelteRa
 {

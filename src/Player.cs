@@ -65,7 +65,7 @@ namespace SelteRa
                 matrixWorld.M42 += vel.Y * Game.updateTimeScale;
                 matrixWorld.M43 += vel.Z * Game.updateTimeScale;
 
-                angle += angleDelta * Helper.DegToRad * Game.updateTimeScale;
+                angle += angleDelta * Helper.ToRadians * Game.updateTimeScale;
                 angle = Helper.ModPI(angle);
 
                 Matrix matrixA = Matrix.CreateTranslation(origin);
@@ -656,7 +656,7 @@ namespace SelteRa
 
             // Blade angle is in degrees per step times the scaler, and it is wrapped by ModPI to
             // keep the float small over long sessions.
-            angleBlade += helicopter.Details.BladeSpeed * (800.0f + throttle * 450.0f) * Helper.DegToRad * angleBladeScaler * Game.updateTimeScale;
+            angleBlade += helicopter.Details.BladeSpeed * (800.0f + throttle * 450.0f) * Helper.ToRadians * angleBladeScaler * Game.updateTimeScale;
             angleBlade = Helper.ModPI(angleBlade);
 
             Matrix matrix;
@@ -1211,7 +1211,7 @@ namespace SelteRa
             PlayRotorSound();
 
             // The pickups-complete sound plays once per challenge; Reset clears the latch.
-            if (Program.Game.GameDetails.GameType == GameDetails.GameTypes.Challenge &&
+            if (Program.Game.GameDetails.GameType == GameDetails.GameTypes.Normal &&
                 !challengePickupsComplete && Program.Game.Level.NoPickupsLeft())
             {
                 challengePickupsComplete = true;

@@ -4,8 +4,6 @@ namespace SelteRa
 {
     public partial class ReplayBuffer
     {
-        DataFrame[] dataFrames;
-        float frame;
         /// <summary>
         /// Frame is a float, so playback position can fall between stored frames.
         /// </summary>

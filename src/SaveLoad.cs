@@ -153,15 +153,6 @@ namespace SelteRa
                 // Runs the storage work on hardware thread 1 so the game loop is not stalled by
                 // blocking storage calls.
                 saveloadThread.SetProcessorAffinity(1);
-                // Hooked on every run, so a load still running when the game exits is aborted
-                // instead of holding the process open.
-                Program.Game.Exiting += new EventHandler<EventArgs>(delegate(object sender, EventArgs e)
-                {
-                    if (Program.Game.IsThreadAlive(saveloadThread))
-                    {
-                        saveloadThread.Abort();
-                    }
-                });
 
                 loadError = LoadData(out tempsaveloadData);
 
@@ -170,6 +161,9 @@ namespace SelteRa
                 saveloadThread = null;
             });
             saveloadThread.Name = "LoadDataASync Thread";
+            // A background thread, so a load or save still running when the game exits does not
+            // hold the process open.
+            saveloadThread.IsBackground = true;
             saveloadThread.Start();
         }
 
@@ -182,15 +176,6 @@ namespace SelteRa
             saveloadThread = new System.Threading.Thread(delegate()
             {
                 saveloadThread.SetProcessorAffinity(1);
-                // Hooked on every run, so a save still running when the game exits is aborted
-                // instead of holding the process open.
-                Program.Game.Exiting += new EventHandler<EventArgs>(delegate(object sender, EventArgs e)
-                {
-                    if (Program.Game.IsThreadAlive(saveloadThread))
-                    {
-                        saveloadThread.Abort();
-                    }
-                });
 
                 saveError = SaveData(tempsaveloadData);
 
@@ -199,6 +184,9 @@ namespace SelteRa
                 saveloadThread = null;
             });
             saveloadThread.Name = "SaveDataASync Thread";
+            // A background thread, so a load or save still running when the game exits does not
+            // hold the process open.
+            saveloadThread.IsBackground = true;
             saveloadThread.Start();
         }
 

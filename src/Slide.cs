@@ -60,7 +60,7 @@ namespace SelteRa
     public void Update()
     {
         // With speed 1 the phase moves pi per second, so one full swing takes 2 s.
-        angle += 180.0f * speed * Helper.Deg2Rad * Game.updateTimeScale;        // 180 = Full left and right (Doubled ie 360)
+        angle += 180.0f * speed * Helper.ToRadians * Game.updateTimeScale;        // 180 = Full left and right (Doubled ie 360)
 
         angle = Helper.ModPI(angle);
 

@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using System.Xml.Serialization;
-using VerletHeliGame;
 
 namespace SelteRa
 {

@@ -1,0 +1,102 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using SelteRa;
+
+namespace SelteRa.Tests
+{
+    /// <summary>
+    /// One game for the whole test run, started as Program.Main starts it and booted to the title.
+    /// Frames are stepped the way Game.Update steps them, with the pad and keyboard states the test
+    /// gives written into the game's own state arrays. Saves go to a temporary folder.
+    /// </summary>
+    public static class GameRunner
+    {
+        public static readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "selteratests-" + Environment.ProcessId);
+        private static GameMain game;
+
+        public static GameMain Game
+        {
+            get
+            {
+                if (game == null)
+                {
+                    Environment.SetEnvironmentVariable("SELTERA_SAVE_DIR", SaveFolder);
+                    game = new GameMain();
+                    typeof(GameMain).Assembly.GetType("SelteRa.Program").GetField("game", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, game);
+                    while (game.GameState == null || game.GameState.Mode != GameState.Modes.Title)
+                    {
+                        game.RunOneFrame();
+                    }
+                }
+                return game;
+            }
+        }
+
+        public static GamePadState Pad(params Buttons[] buttons)
+        {
+            return new GamePadState(Vector2.Zero, Vector2.Zero, 0.0f, 0.0f, buttons);
+        }
+
+        public static GamePadState Sticks(Vector2 left, Vector2 right, params Buttons[] buttons)
+        {
+            return new GamePadState(left, right, 0.0f, 0.0f, buttons);
+        }
+
+        /// <summary>
+        /// One update at 60 frames a second: pad one in the given state, keys down for player one.
+        /// </summary>
+        public static void Frame(GamePadState pad, params Keys[] keys)
+        {
+            GameMain g = Game;
+            SelteRa.Game.updateTimeScale = 1.0f / 60.0f;
+            for (int i = 0; i < 4; i++)
+            {
+                g.GamePadState[i] = i == 0 ? pad : new GamePadState();
+            }
+            g.KeyboardState = new KeyboardState(keys);
+            switch (g.GameState.Mode)
+            {
+                case GameState.Modes.Title:
+                    g.UpdateTitle();
+                    break;
+                case GameState.Modes.Frontend:
+                    g.UpdateFrontend();
+                    break;
+                case GameState.Modes.Game:
+                    g.UpdateGame();
+                    break;
+            }
+            for (int i = 0; i < 4; i++)
+            {
+                g.OldGamePadState[i] = g.GamePadState[i];
+            }
+            g.OldKeyboardState = g.KeyboardState;
+        }
+
+        public static void Frames(int count, GamePadState pad, params Keys[] keys)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                Frame(pad, keys);
+            }
+        }
+
+        /// <summary>
+        /// A press: one frame down, one frame up.
+        /// </summary>
+        public static void Press(params Keys[] keys)
+        {
+            Frame(Pad(), keys);
+            Frame(Pad());
+        }
+
+        public static void Press(Buttons button)
+        {
+            Frame(Pad(button));
+            Frame(Pad());
+        }
+    }
+}
