@@ -247,7 +247,7 @@ namespace SelteRa
 			oldGamePadState = new GamePadState[4];
 			for (int i = 0; i <= 3; i++)
 			{
-				oldGamePadState[i] = GamePad.GetState(PlayerIndex.One);
+				oldGamePadState[i] = GamePad.GetState((PlayerIndex)i);
 			}
 
 			base.Initialize();

@@ -167,7 +167,7 @@ namespace SelteRa
                     Pickups = new Pickup[15];
                     // A pitch of -1.570796 (-pi/2) stands the hoops across the z axis. The extra
                     // -0.001745 on the end hoops is 0.1 degrees.
-                    Pickups[0] = new PickupHoop(new Vector3(-0.34f, 0.86f, -0.45f), new Vector3(-1.570796f, -0.001745f, 0), false);
+                    Pickups[0] = new PickupHoop(new Vector3(-0.34f, 0.86f, -0.45f), new Vector3(-1.570796f, -0.001745f, 0), true);
                     Pickups[1] = new PickupHoop(new Vector3(-0.34f, 0.86f, -0.85f), new Vector3(-1.570796f, -0, 0), true);
                     Pickups[2] = new PickupHoop(new Vector3(-0.34f, 0.86f, -1.2f), new Vector3(-1.570796f, -0, 0), true);
                     Pickups[3] = new PickupHoop(new Vector3(-1.07f, 1.0f, -1.2f), new Vector3(-1.570796f, -0, 0), true);

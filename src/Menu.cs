@@ -580,10 +580,10 @@ public void Update()
       play = true;
       break;
     case MenuPages.ShowTutorialTips:
-      // Back steps the tutorial back one tip only when the tip index is past 26. It subtracts 2
-      // because NextTip is expected to move forward one again.
+      // Back steps the tutorial back one tip from Tutorial7 (26) on, where the page shows the Back
+      // icon. It subtracts 2 because NextTip is expected to move forward one again.
       if(Program.Game.GameDetails.GameType==GameDetails.GameTypes.Tutorial&&
-         (int)Program.Game.GameDetails.TutorialTip>26)
+         (int)Program.Game.GameDetails.TutorialTip>=26)
       {
         Program.Game.GameDetails.TutorialTip -= 2;
         Disable();

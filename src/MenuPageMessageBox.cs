@@ -169,12 +169,13 @@ namespace SelteRa
         }
 
         /// <summary>
-        /// referenceQuestion is updated even while hidden, so its position is current when the box
-        /// is shown again.
+        /// referenceQuestion and referenceOptions are updated even while hidden, so their positions
+        /// are current when the box is shown again.
         /// </summary>
         public override OptionList.SoundMasks Update(int playerIndexSet)
         {
             this.referenceQuestion.Update();
+            this.referenceOptions.Update();
             
             if (this.hidden)
             {

@@ -56,13 +56,14 @@ namespace SelteRa
             Saving = SaveState.None;
             IconMask = MenuStatusbar.IconMasks.Back | MenuStatusbar.IconMasks.Select;
 
-            for (int o = 0; o < Options.Length; o++)
-            {
-                Options[o].StoreChange();
-            }
-            // Don't revert controlType if you return from the controls screen
+            // Don't revert controlType or the stored values if you return from the controls
+            // screen, so a change made before it is still saved
             if (!fromControls)
             {
+                for (int o = 0; o < Options.Length; o++)
+                {
+                    Options[o].StoreChange();
+                }
                 controlType = Program.Game.GameDetails.ControlType;
             }
         }

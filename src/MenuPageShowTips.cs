@@ -75,7 +75,7 @@ namespace SelteRa
         /// <summary>
         /// The preview starts at 90 degrees, in radians, and is kept in [0, 2π) by Update.
         /// </summary>
-        private float angle = 90f;
+        private float angle = MathHelper.PiOver2;
 
         private bool tutorialTips;
         private Tips tip;
@@ -403,8 +403,8 @@ namespace SelteRa
             // Bonus letters only show their front half turn. Angles from π/2 to 3π/2 are kept.
             // When the angle reaches 3π/2 it wraps back by π and moves to the next letter, so each
             // letter is seen face-on once. This relies on the letter assets being next to each
-            // other, from TipBonusB to TipBonusO.
-            if (asset >= ResourceMeshes.Assets.TipBonusB && asset <= ResourceMeshes.Assets.TipBonusO)
+            // other, from TipBonusB to TipBonusS.
+            if (asset >= ResourceMeshes.Assets.TipBonusB && asset <= ResourceMeshes.Assets.TipBonusS)
             {
                 if (angle < MathHelper.PiOver2)
                 {
@@ -414,7 +414,7 @@ namespace SelteRa
                 {
                     angle -= MathHelper.Pi;
                     asset++;
-                    if (asset > ResourceMeshes.Assets.TipBonusO)
+                    if (asset > ResourceMeshes.Assets.TipBonusS)
                     {
                         asset = ResourceMeshes.Assets.TipBonusB;
                     }

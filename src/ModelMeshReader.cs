@@ -257,7 +257,7 @@ namespace SelteRa
                         // must match the writer.
                         surfaceLengthTemp = input.ReadUInt16();
                         surfaceStartTemp = input.ReadUInt16();
-                        mm.Surfaces[i].Set(surfaceLengthTemp, surfaceStartTemp, Microsoft.Xna.Framework.Graphics.PrimitiveType.TriangleList);
+                        mm.Surfaces[i].Set(surfaceStartTemp, surfaceLengthTemp, Microsoft.Xna.Framework.Graphics.PrimitiveType.TriangleList);
 
                         // Relies on every textured declaration sitting at or after PositionUV in
                         // the enum, so reordering the enum changes which surfaces read a texture

@@ -35,6 +35,59 @@ namespace SelteRa.Tests
             }
         }
 
+        /// <summary>
+        /// Steps frames with nothing pressed until the condition holds; false if it never does.
+        /// Each frame also gives the save thread a moment.
+        /// </summary>
+        public static bool WaitFor(Func<bool> condition, int frames = 2000)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                if (condition())
+                {
+                    return true;
+                }
+                Frame(Pad());
+                System.Threading.Thread.Sleep(2);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// The main menu, as a player reaches it: from the title with Enter, else from the game.
+        /// </summary>
+        public static void MainMenu()
+        {
+            GameMain g = Game;
+            if (g.GameState.Mode == GameState.Modes.Title)
+            {
+                Press(Keys.Enter);
+                WaitFor(() => g.GameState.Mode == GameState.Modes.Frontend);
+            }
+            else
+            {
+                g.EntryFrontEnd();
+            }
+            Frame(Pad());
+        }
+
+        /// <summary>
+        /// Moves the active option of the page shown to the given one with the arrow keys.
+        /// </summary>
+        public static void Choose(int option, Keys previous = Keys.Up, Keys next = Keys.Down)
+        {
+            MenuPage page = Page;
+            for (int i = 0; i < 20 && page.ActiveOption != option; i++)
+            {
+                Press(page.ActiveOption < option ? next : previous);
+            }
+        }
+
+        public static MenuPage Page
+        {
+            get { return (MenuPage)typeof(Menu).GetField("menupage", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.Menu); }
+        }
+
         public static GamePadState Pad(params Buttons[] buttons)
         {
             return new GamePadState(Vector2.Zero, Vector2.Zero, 0.0f, 0.0f, buttons);
