@@ -382,10 +382,14 @@ namespace SelteRa
             return player.Debounce(ActionInput.Inputs.Start);
         }
 
+        /// <summary>
+        /// The player's pad has just been disconnected (it was connected the frame before), so a
+        /// player on the keyboard with no pad is not paused.
+        /// </summary>
         public override bool CheckControllerDisconnected(out PlayerIndex playerIndex)
         {
             playerIndex = (PlayerIndex)Math.Max(player.PlayerIndex, 0);
-            return player.ControllerDisconnected();
+            return player.ControllerDisconnected() && OldGamePadState[(int)playerIndex].IsConnected;
         }
 
         private void UpdatePickupCounts()

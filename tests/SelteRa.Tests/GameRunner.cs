@@ -83,6 +83,29 @@ namespace SelteRa.Tests
             }
         }
 
+        /// <summary>
+        /// From the main menu, as a player picks them: a game type, helicopter 1, a room and, for
+        /// a challenge, the challenge; then waits for the first frame of the game.
+        /// </summary>
+        public static void StartGame(MenuPageMain.Items type, int room = 0, int challenge = 0)
+        {
+            MainMenu();
+            Choose((int)type);
+            Press(Keys.Space);
+            Choose(0, Keys.Left, Keys.Right);
+            Press(Keys.Space);
+            if (type != MenuPageMain.Items.Tutorial)
+            {
+                Choose(room, Keys.Left, Keys.Right);
+                Press(Keys.Space);
+            }
+            if (type == MenuPageMain.Items.PlayChallenge)
+            {
+                Choose(challenge);
+                Press(Keys.Space);
+            }
+        }
+
         public static MenuPage Page
         {
             get { return (MenuPage)typeof(Menu).GetField("menupage", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.Menu); }
