@@ -54,6 +54,13 @@ namespace SelteRa
         private Vector3 cameraForward;
         private MenuPageShowTips.Tips challengeTip;
 
+        // Developer pages: the debug option list (Oem8), the overlay (Tab) and the fly camera (F).
+        private DebugOptions debugOptions;
+        private DebugOverlay debugOverlay;
+        private DebugStats debugStats;
+        private FlyCamera flyCamera;
+        private bool flyCameraOn;
+
         public GameDetails GameDetails { get { return gameDetails; } }
         public Helicopter[] Helicopters { get { return helicopters; } }
         public Room[] Rooms { get { return rooms; } }
@@ -90,6 +97,10 @@ namespace SelteRa
             slide = new Slide(10.0f);
             hud = new HUD();
             player = new Player(0, -1);
+            debugOptions = new DebugOptions();
+            debugOverlay = new DebugOverlay();
+            debugStats = new DebugStats();
+            flyCamera = new FlyCamera();
 
             base.LoadedMain();
 
@@ -364,13 +375,45 @@ namespace SelteRa
         //////////////////////////////////////////////////////////////////////
         // Update
 
+        /// <summary>
+        /// Clears this frame's debug lines, then takes the developer keys. While the debug option
+        /// list is open it takes the input and the rest of the frame waits; true then.
+        /// </summary>
+        public bool BeginFrame()
+        {
+            debugOverlay.Reset();
+            debugStats.Reset();
+            if (ActionInput.Debounce(PlayerIndex.One, ActionInput.Inputs.DebugOptions))
+            {
+                GameState.FlagMask ^= GameState.FlagMasks.DebugOptions;
+            }
+            if (ActionInput.Debounce(PlayerIndex.One, ActionInput.Inputs.DebugOverlay))
+            {
+                GameState.ToggleDebug();
+            }
+            if ((GameState.FlagMask & GameState.FlagMasks.DebugOptions) != 0)
+            {
+                debugOptions.Update(1 << (int)PlayerIndex.One);
+                return true;
+            }
+            return false;
+        }
+
         public override void UpdateTitle()
         {
+            if (BeginFrame())
+            {
+                return;
+            }
             UpdateMain();
         }
 
         public override void UpdateFrontend()
         {
+            if (BeginFrame())
+            {
+                return;
+            }
             UpdateMain();
             slide.Update();
             cheatCode.Update();
@@ -403,6 +446,11 @@ namespace SelteRa
 
         public override void UpdateGame()
         {
+            if (BeginFrame())
+            {
+                return;
+            }
+            UpdateFlyCamera();
             UpdateMain();
             slide.Update();
             if (GameState.Mode != GameState.Modes.Game)
@@ -628,6 +676,30 @@ namespace SelteRa
         }
 
         /// <summary>
+        /// F switches the game's view to the fly camera, starting where the game camera is, and
+        /// back; while it is on, its keys move it and R puts it back where it started.
+        /// </summary>
+        private void UpdateFlyCamera()
+        {
+            if (ActionInput.Debounce(PlayerIndex.One, ActionInput.Inputs.FlyCameraToggle))
+            {
+                flyCameraOn = !flyCameraOn;
+                if (flyCameraOn)
+                {
+                    Vector3 direction = Vector3.Normalize(camera.LookAt - camera.Position);
+                    flyCamera.Position = camera.Position;
+                    flyCamera.Angle = new Vector2((float)Math.Asin(direction.Y), (float)Math.Atan2(-direction.X, -direction.Z));
+                    flyCamera.Store();
+                }
+            }
+            if (flyCameraOn)
+            {
+                flyCamera.Update();
+                flyCamera.UpdateMatrix();
+            }
+        }
+
+        /// <summary>
         /// A world position in screen pixels, as seen by the game camera.
         /// </summary>
         public Vector2 ProjectTo2D(Vector3 pos)
@@ -676,6 +748,7 @@ namespace SelteRa
             Menu.Draw();
             SpriteBatchEnd();
             DrawSavingIcon();
+            DrawDebug();
         }
 
         public override void DrawFrontend()
@@ -705,6 +778,28 @@ namespace SelteRa
             cheatCode.Draw();
             SpriteBatchEnd();
             DrawSavingIcon();
+            DrawDebug();
+        }
+
+        /// <summary>
+        /// The debug option list while it is open, else the overlay that Tab has chosen.
+        /// </summary>
+        private void DrawDebug()
+        {
+            SpriteBatchBegin();
+            if ((GameState.FlagMask & GameState.FlagMasks.DebugOptions) != 0)
+            {
+                debugOptions.Draw();
+            }
+            else if (GameState.DebugOverlay == GameState.DebugOverlays.Messages)
+            {
+                debugOverlay.Draw();
+            }
+            else if (GameState.DebugOverlay == GameState.DebugOverlays.Stats)
+            {
+                debugStats.Draw();
+            }
+            SpriteBatchEnd();
         }
 
         private void DrawPageOverlay()
@@ -722,7 +817,7 @@ namespace SelteRa
         public override void DrawGame()
         {
             GraphicsDevice.Clear(ClearOptions.Target | ClearOptions.DepthBuffer | ClearOptions.Stencil, Color.Black, 1.0f, 0);
-            SetCameraMatrix(camera.CameraMatrix);
+            SetCameraMatrix(flyCameraOn ? flyCamera.CameraMatrix : camera.CameraMatrix);
             SetLighting(level.GetLightPos(), level.GetShadowPos(), camera.Position);
 
             if (level.MirrorEffect)
@@ -771,6 +866,7 @@ namespace SelteRa
             }
             SpriteBatchEnd();
             DrawSavingIcon();
+            DrawDebug();
         }
 
         /// <summary>

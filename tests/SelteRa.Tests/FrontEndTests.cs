@@ -40,6 +40,8 @@ namespace SelteRa.Tests
         [Fact]
         public void OptionsApplyTheVolumeLiveAndSaveItOnLeaving()
         {
+            string save = Path.Combine(GameRunner.SaveFolder, SaveLoadData.ContainerName, SaveLoadData.SaveFilename());
+            File.Delete(save);
             GameRunner.MainMenu();
             GameRunner.Choose((int)MenuPageMain.Items.Options);
             GameRunner.Press(Keys.Space);
@@ -60,7 +62,7 @@ namespace SelteRa.Tests
 
             GameRunner.Press(Keys.Back);
             Assert.True(GameRunner.WaitFor(() => Game.Menu.MenuPageIndex == Menu.MenuPages.Main));
-            Assert.True(File.Exists(Path.Combine(GameRunner.SaveFolder, SaveLoadData.ContainerName, SaveLoadData.SaveFilename())));
+            Assert.True(File.Exists(save));
         }
 
         [Fact]
