@@ -182,7 +182,8 @@ namespace SelteRa
             int num = (int)Inputs.Num;
             this.actions = new Action[num];
 
-            this.actions[(int)Inputs.DebugOptions] = new Action(Keys.Oem8, NoButton);
+            // The key left of 1 (XNA's Oem8 on a UK keyboard), which MonoGame's SDL reports as OemTilde.
+            this.actions[(int)Inputs.DebugOptions] = new Action(Keys.OemTilde, NoButton);
             this.actions[(int)Inputs.DebugOverlay] = new Action(Keys.Tab, Buttons.Back);
             this.actions[(int)Inputs.ExitApp] = new Action(Keys.None, NoButton);
             this.actions[(int)Inputs.SkipAutoLoadButton1] = new Action(Keys.None, Buttons.LeftShoulder);

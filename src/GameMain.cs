@@ -54,7 +54,8 @@ namespace SelteRa
         private Vector3 cameraForward;
         private MenuPageShowTips.Tips challengeTip;
 
-        // Developer pages: the debug option list (Oem8), the overlay (Tab) and the fly camera (F).
+        // Developer pages: the debug option list (the key left of 1), the overlay (Tab) and the
+        // fly camera (F).
         private DebugOptions debugOptions;
         private DebugOverlay debugOverlay;
         private DebugStats debugStats;

@@ -16,13 +16,13 @@ namespace SelteRa.Tests
         }
 
         [Fact]
-        public void Oem8OpensTheDebugOptionsWhichTakeTheArrowsUntilClosed()
+        public void TildeKeyOpensTheDebugOptionsWhichTakeTheArrowsUntilClosed()
         {
             GameRunner.MainMenu();
             int menuOption = GameRunner.Page.ActiveOption;
             DebugOptions options = (DebugOptions)Field("debugOptions");
 
-            GameRunner.Press(Keys.Oem8);
+            GameRunner.Press(Keys.OemTilde);
             Assert.NotEqual(0, (int)(Game.GameState.FlagMask & GameState.FlagMasks.DebugOptions));
             GameRunner.Press(Keys.Down);
             Assert.Equal(1, options.ActiveOption);
@@ -30,7 +30,7 @@ namespace SelteRa.Tests
             GameRunner.Press(Keys.Space);
             Assert.True((options.Options[1].FlagMask & Option.FlagMasks.On) != 0);
 
-            GameRunner.Press(Keys.Oem8);
+            GameRunner.Press(Keys.OemTilde);
             Assert.Equal(0, (int)(Game.GameState.FlagMask & GameState.FlagMasks.DebugOptions));
             Assert.True((options.Options[1].FlagMask & Option.FlagMasks.On) != 0);
         }

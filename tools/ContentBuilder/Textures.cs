@@ -57,10 +57,15 @@ namespace ContentBuilder
             {
                 size = name.StartsWith("names") ? new[] { 240, 48 } : new[] { 32, 32 };
             }
-            // Fonts and white are white, so the colours the game draws them in show; every other
-            // texture gets a muted colour of its own, to tell the pieces apart.
+            // Fonts and white are white, so the colours the game draws them in show (the black
+            // font is black); every other texture gets a muted colour of its own, to tell the
+            // pieces apart.
             byte r = 255, g = 255, b = 255;
-            if (!name.StartsWith("font") || name == "fontbuttons")
+            if (name == "fontmainsmallblack")
+            {
+                r = g = b = 0;
+            }
+            else if (!name.StartsWith("font") || name == "fontbuttons")
             {
                 if (name != "white")
                 {
