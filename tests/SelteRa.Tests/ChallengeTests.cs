@@ -38,7 +38,11 @@ namespace SelteRa.Tests
         [InlineData(0, 0, Pickup.Types.Star)]
         [InlineData(0, 2, Pickup.Types.Hoop)]
         [InlineData(2, 0, Pickup.Types.Hoop)]
+        [InlineData(1, 2, Pickup.Types.HoopOrder)]
         [InlineData(1, 0, Pickup.Types.Target)]
+        [InlineData(3, 0, Pickup.Types.Target)]
+        [InlineData(2, 4, Pickup.Types.TargetOrder)]
+        [InlineData(3, 4, Pickup.Types.TargetMoving)]
         [InlineData(2, 2, Pickup.Types.TouchPad)]
         [InlineData(3, 2, Pickup.Types.HoverPad)]
         public void EachPickupTypeCompletesAChallengeWithResults(int room, int challenge, Pickup.Types type)
@@ -66,6 +70,19 @@ namespace SelteRa.Tests
             Assert.True(Game.Player.Landed);
             Assert.True(SubMode(GameState.SubModes.InPlay));
             Assert.True(Game.Communicate.ShowNotComplete);
+        }
+
+        [Fact]
+        public void ATouchPadCountsAfterThreeSecondsAtRest()
+        {
+            Start(2, 2);
+            Pickup pad = System.Array.Find(Game.Level.Pickups, p => p.Type == Pickup.Types.TouchPad);
+            Pilot.SetDown(pad.Pos);
+            GameRunner.Frames(150, GameRunner.Pad());
+            Assert.False(pad.PickedUp());
+            Assert.True(Game.Communicate.ShowCount);
+            GameRunner.Frames(90, GameRunner.Pad());
+            Assert.True(pad.PickedUp());
         }
 
         [Fact]

@@ -41,7 +41,10 @@ namespace SelteRa.Tests
         public void OptionsApplyTheVolumeLiveAndSaveItOnLeaving()
         {
             string save = Path.Combine(GameRunner.SaveFolder, SaveLoadData.ContainerName, SaveLoadData.SaveFilename());
-            File.Delete(save);
+            if (File.Exists(save))
+            {
+                File.Delete(save);
+            }
             GameRunner.MainMenu();
             GameRunner.Choose((int)MenuPageMain.Items.Options);
             GameRunner.Press(Keys.Space);

@@ -38,9 +38,17 @@ namespace SelteRa.Tests
         /// </summary>
         public static void Hold(Vector3 pos, Vector3 heading, int frames = 12)
         {
+            // The drawn pose blends the nose from the old heading to the new one, so a half-turn
+            // is made in two quarter-turns (a blend of opposite headings has no direction).
+            Vector3 current = Game.Player.VerletObjectForward();
+            Vector3 half = new Vector3(current.X, 0.0f, current.Z) + new Vector3(heading.X, 0.0f, heading.Z);
+            if (half.LengthSquared() < 0.01f)
+            {
+                half = new Vector3(-heading.Z, 0.0f, heading.X);
+            }
             for (int i = 0; i < frames; i++)
             {
-                Carry(pos, heading);
+                Carry(pos, i < frames / 2 ? half : heading);
                 GameRunner.Frame(GameRunner.Pad());
             }
         }
@@ -74,7 +82,9 @@ namespace SelteRa.Tests
                 case Pickup.Types.Target:
                 case Pickup.Types.TargetOrder:
                 case Pickup.Types.TargetMoving:
-                    Vector3 toTarget = pickup.Pos - Game.Player.VerletObjectOrigin();
+                    // From the helipad's side, which is inside the room, so the rotor keeps clear
+                    // of the wall a target hangs on.
+                    Vector3 toTarget = pickup.Pos - LandingPad().Pos;
                     toTarget.Y = 0.0f;
                     toTarget = toTarget.LengthSquared() > 0.0001f ? Vector3.Normalize(toTarget) : Vector3.Forward;
                     Hold(pickup.Pos - toTarget * 0.3f, toTarget);
