@@ -818,20 +818,29 @@ namespace SelteRa
         public override void DrawGame()
         {
             GraphicsDevice.Clear(ClearOptions.Target | ClearOptions.DepthBuffer | ClearOptions.Stencil, Color.Black, 1.0f, 0);
-            SetCameraMatrix(flyCameraOn ? flyCamera.CameraMatrix : camera.CameraMatrix);
+            Matrix view = flyCameraOn ? flyCamera.CameraMatrix : camera.CameraMatrix;
             SetLighting(level.GetLightPos(), level.GetShadowPos(), camera.Position);
 
             if (level.MirrorEffect)
             {
-                // The room drawn reflected in the mirror first; Level.Draw masks it to the glass.
-                MirrorDrawMesh = true;
-                GraphicsDevice.RasterizerState = RasterizerStateDefault;
-                level.Draw();
-                player.Draw();
-                MirrorDrawMesh = false;
-                GraphicsDevice.Clear(ClearOptions.DepthBuffer | ClearOptions.Stencil, Color.Black, 1.0f, 0);
+                // The room seen in the mirror first: reflected in the glass's plane, drawn with the
+                // culling flipped (and Level.Draw's mask); the scene and the glass, at 40%, go over.
+                foreach (Level.RoomObject glass in level.RoomObjects)
+                {
+                    if (glass != null && (glass.FlagMask & Level.FlagMasks.Mirror) != 0)
+                    {
+                        Vector3 normal = Vector3.TransformNormal(-Vector3.UnitX, glass.Matrix);
+                        SetCameraMatrix(Matrix.CreateReflection(new Microsoft.Xna.Framework.Plane(normal, -Vector3.Dot(normal, glass.Pos))) * view);
+                        MirrorDrawMesh = true;
+                        level.Draw();
+                        player.Draw();
+                        MirrorDrawMesh = false;
+                        GraphicsDevice.Clear(ClearOptions.DepthBuffer | ClearOptions.Stencil, Color.Black, 1.0f, 0);
+                    }
+                }
                 GraphicsDevice.RasterizerState = RasterizerStateDefault;
             }
+            SetCameraMatrix(view);
 
             level.Draw();
             level.DrawPickupsOutline(Pickup.DrawMasks.NonTransparent);

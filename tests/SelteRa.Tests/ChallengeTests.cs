@@ -32,6 +32,7 @@ namespace SelteRa.Tests
                 GameRunner.Press(Keys.Space);
             }
             Assert.True(GameRunner.WaitFor(() => SubMode(GameState.SubModes.InPlay)));
+            GameRunner.Draw();
         }
 
         [Theory]
@@ -42,7 +43,7 @@ namespace SelteRa.Tests
         [InlineData(1, 0, Pickup.Types.Target)]
         [InlineData(3, 0, Pickup.Types.Target)]
         [InlineData(2, 4, Pickup.Types.TargetOrder)]
-        [InlineData(3, 4, Pickup.Types.TargetMoving)]
+        [InlineData(4, 1, Pickup.Types.TargetMoving)]
         [InlineData(2, 2, Pickup.Types.TouchPad)]
         [InlineData(3, 2, Pickup.Types.HoverPad)]
         public void EachPickupTypeCompletesAChallengeWithResults(int room, int challenge, Pickup.Types type)
@@ -55,6 +56,7 @@ namespace SelteRa.Tests
             Pilot.SetDown(Pilot.LandingPad().Pos);
             Assert.True(GameRunner.WaitFor(() => SubMode(GameState.SubModes.Results)));
             Assert.Equal(Menu.MenuPages.Results, Game.Menu.MenuPageIndex);
+            GameRunner.Draw();
             Challenge played = Game.Rooms[room].Challenges[challenge];
             Assert.Equal(Game.Communicate.Result.Time.Time, played.BestTime.Time);
             Assert.Equal(Game.Communicate.Result.Score, played.Score);

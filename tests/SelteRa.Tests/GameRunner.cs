@@ -152,6 +152,27 @@ namespace SelteRa.Tests
             g.OldKeyboardState = g.KeyboardState;
         }
 
+        /// <summary>
+        /// Draws the screen of the mode shown, as Game.Draw does.
+        /// </summary>
+        public static void Draw()
+        {
+            GameMain g = Game;
+            g.DefaultRenderState();
+            switch (g.GameState.Mode)
+            {
+                case GameState.Modes.Title:
+                    g.DrawTitle();
+                    break;
+                case GameState.Modes.Frontend:
+                    g.DrawFrontend();
+                    break;
+                case GameState.Modes.Game:
+                    g.DrawGame();
+                    break;
+            }
+        }
+
         public static void Frames(int count, GamePadState pad, params Keys[] keys)
         {
             for (int i = 0; i < count; i++)
@@ -167,6 +188,7 @@ namespace SelteRa.Tests
         {
             Frame(Pad(), keys);
             Frame(Pad());
+            Draw();
         }
 
         public static void Press(Buttons button)
