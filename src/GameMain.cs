@@ -300,11 +300,20 @@ namespace SelteRa
             return previous - 1;
         }
 
+        /// <summary>
+        /// Opens a page over the game, which waits in the given sub-mode.
+        /// </summary>
+        private void OpenPage(Menu.MenuPages page, GameState.SubModes subMode)
+        {
+            Menu.SetMenu(page, 0, Menu.MenuPages.None);
+            Menu.Enable();
+            GameState.SubMode = subMode;
+        }
+
         private void ShowTip(MenuPageShowTips.Tips tip)
         {
             Menu.MenuPageShowTips.SetText(tip);
-            Menu.SetMenu(Menu.MenuPages.ShowTutorialTips, 0, Menu.MenuPages.None);
-            Menu.Enable();
+            OpenPage(Menu.MenuPages.ShowTutorialTips, GameState.SubModes.GameTips);
         }
 
         /// <summary>
@@ -326,7 +335,6 @@ namespace SelteRa
                 else
                 {
                     ShowTip(gameDetails.TutorialTip);
-                    GameState.SubMode = GameState.SubModes.GameTips;
                 }
             }
             else
@@ -345,7 +353,6 @@ namespace SelteRa
             if (challengeTip < MenuPageShowTips.Tips.Help1)
             {
                 ShowTip(challengeTip);
-                GameState.SubMode = GameState.SubModes.GameTips;
             }
             else
             {
@@ -485,7 +492,6 @@ namespace SelteRa
                     if (gameDetails.GameType == GameDetails.GameTypes.Tutorial)
                     {
                         ShowTip(gameDetails.TutorialTip);
-                        GameState.SubMode = GameState.SubModes.GameTips;
                     }
                     else if (normal)
                     {
@@ -561,9 +567,7 @@ namespace SelteRa
                     UpdatePlay(Player.Freezes.Freeze);
                     ChallengeOver();
                     Menu.MenuPageResults.RequestSave = true;
-                    Menu.SetMenu(Menu.MenuPages.Results, 0, Menu.MenuPages.None);
-                    Menu.Enable();
-                    GameState.SubMode = GameState.SubModes.Results;
+                    OpenPage(Menu.MenuPages.Results, GameState.SubModes.Results);
                     break;
                 case GameState.SubModes.Results:
                     UpdatePlay(Player.Freezes.Freeze);
@@ -573,9 +577,7 @@ namespace SelteRa
                     crashingTime -= Game.updateTimeScale;
                     if (crashingTime <= 0.0f)
                     {
-                        Menu.SetMenu(Menu.MenuPages.Crashed, 0, Menu.MenuPages.None);
-                        Menu.Enable();
-                        GameState.SubMode = GameState.SubModes.Crashed;
+                        OpenPage(Menu.MenuPages.Crashed, GameState.SubModes.Crashed);
                     }
                     break;
                 case GameState.SubModes.Crashed:

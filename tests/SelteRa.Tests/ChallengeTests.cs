@@ -9,11 +9,6 @@ namespace SelteRa.Tests
     {
         private static GameMain Game { get { return GameRunner.Game; } }
 
-        private static bool SubMode(GameState.SubModes subMode)
-        {
-            return Game.GameState.Mode == GameState.Modes.Game && Game.GameState.SubMode == subMode;
-        }
-
         /// <summary>
         /// Starts a challenge as the challenge page does, past its tips and the Ready-Go.
         /// </summary>
@@ -26,12 +21,12 @@ namespace SelteRa.Tests
             Game.GameDetails.ChallengeIndex = challenge;
             Game.EntryStartGame();
             Game.Menu.Disable();
-            Assert.True(GameRunner.WaitFor(() => !SubMode(GameState.SubModes.Init)));
-            while (SubMode(GameState.SubModes.GameTips))
+            Assert.True(GameRunner.WaitFor(() => !GameRunner.InSubMode(GameState.SubModes.Init)));
+            while (GameRunner.InSubMode(GameState.SubModes.GameTips))
             {
                 GameRunner.Press(Keys.Space);
             }
-            Assert.True(GameRunner.WaitFor(() => SubMode(GameState.SubModes.InPlay)));
+            Assert.True(GameRunner.WaitFor(() => GameRunner.InSubMode(GameState.SubModes.InPlay)));
             GameRunner.Draw();
         }
 
@@ -54,7 +49,7 @@ namespace SelteRa.Tests
             Assert.Equal(0, Game.Level.CountPickupsRemaining(type));
 
             Pilot.SetDown(Pilot.LandingPad().Pos);
-            Assert.True(GameRunner.WaitFor(() => SubMode(GameState.SubModes.Results)));
+            Assert.True(GameRunner.WaitFor(() => GameRunner.InSubMode(GameState.SubModes.Results)));
             Assert.Equal(Menu.MenuPages.Results, Game.Menu.MenuPageIndex);
             GameRunner.Draw();
             Challenge played = Game.Rooms[room].Challenges[challenge];
@@ -70,7 +65,7 @@ namespace SelteRa.Tests
             Pilot.SetDown(Pilot.LandingPad().Pos);
             GameRunner.Frames(120, GameRunner.Pad());
             Assert.True(Game.Player.Landed);
-            Assert.True(SubMode(GameState.SubModes.InPlay));
+            Assert.True(GameRunner.InSubMode(GameState.SubModes.InPlay));
             Assert.True(Game.Communicate.ShowNotComplete);
         }
 
@@ -98,12 +93,12 @@ namespace SelteRa.Tests
                 GameRunner.Frame(GameRunner.Sticks(Vector2.Zero, new Vector2(0.0f, 1.0f)));
             }
             Assert.True(Game.Player.Crashed());
-            Assert.True(GameRunner.WaitFor(() => SubMode(GameState.SubModes.Crashed)));
+            Assert.True(GameRunner.WaitFor(() => GameRunner.InSubMode(GameState.SubModes.Crashed)));
             Assert.Equal(Menu.MenuPages.Crashed, Game.Menu.MenuPageIndex);
 
             GameRunner.Press(Keys.Back);
             Assert.False(Game.Player.Crashed());
-            Assert.True(GameRunner.WaitFor(() => SubMode(GameState.SubModes.ReadyGo)));
+            Assert.True(GameRunner.WaitFor(() => GameRunner.InSubMode(GameState.SubModes.ReadyGo)));
             Assert.Equal(0.0f, Game.Communicate.Time.Time);
         }
 

@@ -1,5 +1,4 @@
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using SelteRa;
 using Xunit;
@@ -43,8 +42,7 @@ namespace SelteRa.Tests
             Assert.False(rooms.Enabled);
             Assert.True(Game.Rooms[4].IsLocked());
 
-            Guide.IsTrialMode = false;
-            try
+            GameRunner.FullGame(() =>
             {
                 Enter(rooms);
                 Assert.True(rooms.Enabled);
@@ -55,15 +53,7 @@ namespace SelteRa.Tests
                 Assert.False(rooms.Enabled);
                 Assert.False(Game.CheatCode.CheatEnabled());
                 Assert.True(Game.Rooms[4].IsLocked());
-            }
-            finally
-            {
-                foreach (CheatCode.Code code in Game.CheatCode.Codes)
-                {
-                    code.Enabled = false;
-                }
-                Guide.IsTrialMode = true;
-            }
+            });
         }
 
         private static void ExitFromTheMainMenu()
@@ -82,17 +72,12 @@ namespace SelteRa.Tests
             ExitFromTheMainMenu();
             Assert.Equal(GameState.Modes.ExitApp, Game.GameState.Mode);
 
-            Guide.IsTrialMode = false;
-            try
+            GameRunner.FullGame(() =>
             {
                 ExitFromTheMainMenu();
                 Assert.Equal(GameState.Modes.Shutdown, Game.GameState.Mode);
-            }
-            finally
-            {
-                Guide.IsTrialMode = true;
-                Game.EntryTitleScreen();
-            }
+            });
+            Game.EntryTitleScreen();
         }
     }
 }

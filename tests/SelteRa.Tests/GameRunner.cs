@@ -106,6 +106,31 @@ namespace SelteRa.Tests
             }
         }
 
+        public static bool InSubMode(GameState.SubModes subMode)
+        {
+            return Game.GameState.Mode == GameState.Modes.Game && Game.GameState.SubMode == subMode;
+        }
+
+        /// <summary>
+        /// Runs the body as the full game (bought), then the trial again with no cheat on.
+        /// </summary>
+        public static void FullGame(Action body)
+        {
+            Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode = false;
+            try
+            {
+                body();
+            }
+            finally
+            {
+                foreach (CheatCode.Code code in Game.CheatCode.Codes)
+                {
+                    code.Enabled = false;
+                }
+                Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode = true;
+            }
+        }
+
         public static MenuPage Page
         {
             get { return (MenuPage)typeof(Menu).GetField("menupage", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.Menu); }

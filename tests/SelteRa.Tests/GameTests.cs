@@ -9,17 +9,12 @@ namespace SelteRa.Tests
     {
         private static GameMain Game { get { return GameRunner.Game; } }
 
-        private static bool SubMode(GameState.SubModes subMode)
-        {
-            return Game.GameState.Mode == GameState.Modes.Game && Game.GameState.SubMode == subMode;
-        }
-
         [Fact]
         public void PracticeFliesWithThePadAndLeavesWithX()
         {
             GameRunner.StartGame(MenuPageMain.Items.Practice);
             Assert.Equal(GameState.Modes.Game, Game.GameState.Mode);
-            Assert.True(GameRunner.WaitFor(() => SubMode(GameState.SubModes.InPlay)));
+            Assert.True(GameRunner.WaitFor(() => GameRunner.InSubMode(GameState.SubModes.InPlay)));
             float ground = Game.Player.Matrix.M42;
 
             // Standard layout: the right stick's up is the throttle.
@@ -37,18 +32,18 @@ namespace SelteRa.Tests
         public void ChallengeShowsItsTipsThenReadyGoThenRunsTheTimer()
         {
             GameRunner.StartGame(MenuPageMain.Items.PlayChallenge, 0, 0);
-            Assert.True(GameRunner.WaitFor(() => SubMode(GameState.SubModes.GameTips) || SubMode(GameState.SubModes.ReadyGo)));
-            while (SubMode(GameState.SubModes.GameTips))
+            Assert.True(GameRunner.WaitFor(() => GameRunner.InSubMode(GameState.SubModes.GameTips) || GameRunner.InSubMode(GameState.SubModes.ReadyGo)));
+            while (GameRunner.InSubMode(GameState.SubModes.GameTips))
             {
                 Assert.Equal(Menu.MenuPages.ShowTutorialTips, Game.Menu.MenuPageIndex);
                 GameRunner.Press(Keys.Space);
             }
-            Assert.True(SubMode(GameState.SubModes.ReadyGo));
+            Assert.True(GameRunner.InSubMode(GameState.SubModes.ReadyGo));
             GameRunner.Frame(GameRunner.Pad());
             Assert.True(Game.Communicate.ShowReady);
             Assert.Equal(0.0f, Game.Communicate.Time.Time);
 
-            Assert.True(GameRunner.WaitFor(() => SubMode(GameState.SubModes.InPlay)));
+            Assert.True(GameRunner.WaitFor(() => GameRunner.InSubMode(GameState.SubModes.InPlay)));
             GameRunner.Frames(60, GameRunner.Pad());
             Assert.InRange(Game.Communicate.Time.Time, 0.9f, 1.1f);
             Assert.Equal(Game.Level.CountPickupsRemaining(Pickup.Types.Star), Game.Communicate.StarsRemaining);
@@ -59,7 +54,7 @@ namespace SelteRa.Tests
         public void PauseFromTheKeyboardOffersItsItems()
         {
             GameRunner.StartGame(MenuPageMain.Items.PlayChallenge, 0, 0);
-            while (!SubMode(GameState.SubModes.InPlay))
+            while (!GameRunner.InSubMode(GameState.SubModes.InPlay))
             {
                 GameRunner.Press(Keys.Space);
             }
@@ -85,7 +80,7 @@ namespace SelteRa.Tests
             Assert.Equal(0.0f, Game.Communicate.Time.Time);
 
             // New room, Yes: the room page.
-            while (!SubMode(GameState.SubModes.InPlay))
+            while (!GameRunner.InSubMode(GameState.SubModes.InPlay))
             {
                 GameRunner.Press(Keys.Space);
             }
@@ -102,7 +97,7 @@ namespace SelteRa.Tests
         public void ADisconnectedPadPausesTheGame()
         {
             GameRunner.StartGame(MenuPageMain.Items.Practice);
-            Assert.True(GameRunner.WaitFor(() => SubMode(GameState.SubModes.InPlay)));
+            Assert.True(GameRunner.WaitFor(() => GameRunner.InSubMode(GameState.SubModes.InPlay)));
             GameRunner.Frame(new GamePadState());
             Assert.Equal(Menu.MenuPages.Pause, Game.Menu.MenuPageIndex);
             Assert.NotEqual(0, (int)(Game.GameState.FlagMask & GameState.FlagMasks.Paused));
@@ -112,11 +107,11 @@ namespace SelteRa.Tests
         public void TutorialStepsThroughItsTips()
         {
             GameRunner.StartGame(MenuPageMain.Items.Tutorial);
-            Assert.True(GameRunner.WaitFor(() => SubMode(GameState.SubModes.GameTips)));
+            Assert.True(GameRunner.WaitFor(() => GameRunner.InSubMode(GameState.SubModes.GameTips)));
             Assert.Equal(MenuPageShowTips.Tips.Tutorial1, Game.GameDetails.TutorialTip);
 
             GameRunner.Press(Keys.Space);
-            Assert.True(SubMode(GameState.SubModes.InPlay));
+            Assert.True(GameRunner.InSubMode(GameState.SubModes.InPlay));
             GameRunner.Frames(60, GameRunner.Pad());
 
             // Select in flight: the next tip. Back in flight: the tip before.
@@ -145,7 +140,7 @@ namespace SelteRa.Tests
             GameRunner.Press(Keys.Space);
             GameRunner.Press(Keys.Space);
             Assert.Equal(GameDetails.TutorialTips.TutorialComplete, Game.GameDetails.TutorialTip);
-            Assert.True(SubMode(GameState.SubModes.InPlay));
+            Assert.True(GameRunner.InSubMode(GameState.SubModes.InPlay));
         }
 
         [Fact]

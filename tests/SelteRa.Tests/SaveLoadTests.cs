@@ -1,5 +1,4 @@
 using System.IO;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using SelteRa;
 using Xunit;
@@ -46,8 +45,7 @@ namespace SelteRa.Tests
         [Fact]
         public void ProgressSurvivesARestartAndUnlocksAfterTheLoad()
         {
-            Guide.IsTrialMode = false;
-            try
+            GameRunner.FullGame(() =>
             {
                 GameRunner.MainMenu();
                 EarnRoom2();
@@ -62,12 +60,8 @@ namespace SelteRa.Tests
                 Assert.False(Game.Rooms[1].IsLocked());
                 Assert.False(Game.Rooms[0].Challenges[3].IsLocked());
                 Assert.True(Game.Rooms[2].IsLocked());
-            }
-            finally
-            {
                 ForgetProgress();
-                Guide.IsTrialMode = true;
-            }
+            });
         }
 
         [Fact]
@@ -87,8 +81,7 @@ namespace SelteRa.Tests
         [Fact]
         public void SkipAutoLoadChordStartsFresh()
         {
-            Guide.IsTrialMode = false;
-            try
+            GameRunner.FullGame(() =>
             {
                 GameRunner.MainMenu();
                 EarnRoom2();
@@ -102,13 +95,8 @@ namespace SelteRa.Tests
                 LoadFromTheTitle();
 
                 Assert.Equal(Challenge.InvalidBestTime, Game.Rooms[0].Challenges[0].BestTime.Time);
-            }
-            finally
-            {
                 Game.SaveLoad.SkipAutoLoad = false;
-                ForgetProgress();
-                Guide.IsTrialMode = true;
-            }
+            });
         }
     }
 }
