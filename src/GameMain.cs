@@ -201,14 +201,11 @@ namespace SelteRa
         /// </summary>
         public override void EntryFrontEnd()
         {
-            GameState.Mode = GameState.Modes.Frontend;
-            GameState.FlagMask &= ~(GameState.FlagMasks.TitleScreen | GameState.FlagMasks.InGame | GameState.FlagMasks.CheckPause | GameState.FlagMasks.Paused);
+            GameState.FlagMask &= ~GameState.FlagMasks.TitleScreen;
             GameState.FlagMask |= GameState.FlagMasks.SignIn;
             bitlist.UnlockBits();
             bitlist.ClearNewBits();
-            hud.TurnOff();
-            Menu.SetMenu(Menu.MenuPages.Main, 0, Menu.MenuPages.None);
-            Menu.Enable();
+            EntryFrontEndPage(Menu.MenuPages.Main, 0);
         }
 
         public override void EntryStartGame()
@@ -250,25 +247,28 @@ namespace SelteRa
 
         public void EntrySelectNewChallenge()
         {
-            EntryFrontEndPage(Menu.MenuPages.SelectChallenge);
+            EntryFrontEndPage(Menu.MenuPages.SelectChallenge, -1);
         }
 
         public void EntrySelectRoom()
         {
-            EntryFrontEndPage(Menu.MenuPages.SelectRoom);
+            EntryFrontEndPage(Menu.MenuPages.SelectRoom, -1);
         }
 
         public void EntrySelectHelicopter()
         {
-            EntryFrontEndPage(Menu.MenuPages.SelectHeli);
+            EntryFrontEndPage(Menu.MenuPages.SelectHeli, -1);
         }
 
-        private void EntryFrontEndPage(Menu.MenuPages page)
+        /// <summary>
+        /// Leaves the game (if one is on) for a page of the front end, with the menu enabled.
+        /// </summary>
+        private void EntryFrontEndPage(Menu.MenuPages page, int activeOption)
         {
             GameState.Mode = GameState.Modes.Frontend;
             GameState.FlagMask &= ~(GameState.FlagMasks.InGame | GameState.FlagMasks.CheckPause | GameState.FlagMasks.Paused);
             hud.TurnOff();
-            Menu.SetMenu(page, -1, Menu.MenuPages.None);
+            Menu.SetMenu(page, activeOption, Menu.MenuPages.None);
             Menu.Enable();
         }
 

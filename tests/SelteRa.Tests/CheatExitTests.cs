@@ -59,11 +59,7 @@ namespace SelteRa.Tests
         private static void ExitFromTheMainMenu()
         {
             GameRunner.MainMenu();
-            GameRunner.Choose((int)MenuPageMain.Items.Exit);
-            GameRunner.Press(Keys.Space);
-            Assert.Equal(Menu.MenuPages.MessageBox, Game.Menu.MenuPageIndex);
-            GameRunner.Choose((int)MenuPageMessageBox.Items.Yes, Keys.Left, Keys.Right);
-            GameRunner.Press(Keys.Space);
+            GameRunner.ChooseAndConfirm((int)MenuPageMain.Items.Exit);
         }
 
         [Fact]

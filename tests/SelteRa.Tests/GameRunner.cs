@@ -106,6 +106,18 @@ namespace SelteRa.Tests
             }
         }
 
+        /// <summary>
+        /// Selects an item of the page shown, which asks a question, and answers Yes.
+        /// </summary>
+        public static void ChooseAndConfirm(int item)
+        {
+            Choose(item);
+            Press(Keys.Space);
+            Xunit.Assert.Equal(Menu.MenuPages.MessageBox, Game.Menu.MenuPageIndex);
+            Choose((int)MenuPageMessageBox.Items.Yes, Keys.Left, Keys.Right);
+            Press(Keys.Space);
+        }
+
         public static bool InSubMode(GameState.SubModes subMode)
         {
             return Game.GameState.Mode == GameState.Modes.Game && Game.GameState.SubMode == subMode;

@@ -72,10 +72,7 @@ namespace SelteRa.Tests
 
             // Restart, Yes: the challenge starts again.
             GameRunner.Press(Keys.Enter);
-            GameRunner.Choose(1);
-            GameRunner.Press(Keys.Space);
-            GameRunner.Choose((int)MenuPageMessageBox.Items.Yes, Keys.Left, Keys.Right);
-            GameRunner.Press(Keys.Space);
+            GameRunner.ChooseAndConfirm(1);
             Assert.Equal(GameState.Modes.Game, Game.GameState.Mode);
             Assert.Equal(0.0f, Game.Communicate.Time.Time);
 
@@ -85,10 +82,7 @@ namespace SelteRa.Tests
                 GameRunner.Press(Keys.Space);
             }
             GameRunner.Press(Keys.Enter);
-            GameRunner.Choose(3);
-            GameRunner.Press(Keys.Space);
-            GameRunner.Choose((int)MenuPageMessageBox.Items.Yes, Keys.Left, Keys.Right);
-            GameRunner.Press(Keys.Space);
+            GameRunner.ChooseAndConfirm(3);
             Assert.Equal(GameState.Modes.Frontend, Game.GameState.Mode);
             Assert.Equal(Menu.MenuPages.SelectRoom, Game.Menu.MenuPageIndex);
         }

@@ -9,7 +9,7 @@ namespace SelteRa.Tests
     /// Takes the helicopter through a challenge's pickups for the tests. Flying there is not the
     /// subject (the practice test flies with the sticks), so the helicopter is carried to each
     /// pickup by resetting its Verlet body; everything else goes through the game: the pickups'
-    /// own tests, Fire on the pad's trigger for targets, resting on touch pads and the helipad.
+    /// own tests, Fire on the pad's right shoulder for targets, resting on touch pads and the helipad.
     /// </summary>
     public static class Pilot
     {
