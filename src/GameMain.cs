@@ -32,6 +32,7 @@ namespace SelteRa
         private const float CameraDistance = 0.8f;
         private const float CameraHeight = 0.2f;
         private const float CameraNearWall = 0.05f;
+        private const float ArrowTurnRate = 6.0f;   // Part of the way the guide arrow turns each second
 
         private GameDetails gameDetails;
         private Helicopter[] helicopters;
@@ -39,6 +40,7 @@ namespace SelteRa
         private ReplayBuffer replayBuffer;
         private Camera camera;
         private Camera cameraFrontend;
+        private Camera cameraArrow;
         private Collision collision;
         private CheatCode cheatCode;
         private Bitlist bitlist;
@@ -92,6 +94,12 @@ namespace SelteRa
             replayBuffer = new ReplayBuffer();
             camera = new Camera();
             cameraFrontend = new Camera();
+            // The guide arrow's own fixed camera looks at the origin; the arrow sits below it, at
+            // the bottom centre of the screen.
+            cameraArrow = new Camera();
+            cameraArrow.Position = new Vector3(0.0f, 0.0f, 1.0f);
+            cameraArrow.LookAt = Vector3.Zero;
+            cameraArrow.Update(false);
             collision = new Collision();
             cheatCode = new CheatCode();
             bitlist = new Bitlist();
@@ -422,9 +430,10 @@ namespace SelteRa
             {
                 return;
             }
+            // The cheat code reads the press before the menu acts on it and debounces it.
+            cheatCode.Update();
             UpdateMain();
             slide.Update();
-            cheatCode.Update();
         }
 
         public override bool CheckPause(out PlayerIndex playerIndex)
@@ -479,6 +488,9 @@ namespace SelteRa
         {
             player.Update(freeze);
             level.Update(player.VerletObject);
+            float turn = ArrowTurnRate * Game.updateTimeScale;
+            Communicate.CurrArrowAngle = Helper.InterpAngle(Communicate.CurrArrowAngle, Communicate.ArrowAngle, turn);
+            Communicate.CurrArrowUpDownAngle = Helper.InterpAngle(Communicate.CurrArrowUpDownAngle, Communicate.ArrowUpDownAngle, turn);
             UpdatePickupCounts();
         }
 
@@ -869,6 +881,12 @@ namespace SelteRa
             {
                 DrawPageOverlay();
             }
+            else if (Communicate.ArrowEnabled)
+            {
+                Matrix arrow = Matrix.CreateRotationX(Communicate.CurrArrowUpDownAngle) * Matrix.CreateRotationY(Communicate.CurrArrowAngle);
+                arrow.M42 -= 0.32f;
+                DrawOverlayMesh(cameraArrow, arrow, ResourceMeshes.Assets.Arrow, Vector3.One);
+            }
 
             SpriteBatchBegin();
             hud.Draw();
@@ -900,6 +918,10 @@ namespace SelteRa
             if (mesh == null || mesh.Surfaces == null)
             {
                 return;
+            }
+            if (technique == ShaderEffects.TechniqueShadowDynamicPos)
+            {
+                ShaderEffects.ParamShadowExtrudeDist.SetValue(mesh.ShadowExtrudeDist);
             }
             Effect.CurrentTechnique = technique;
             ShaderEffects.ParamModel.SetValue(matrix);

@@ -668,7 +668,7 @@ namespace SelteRa
             RoomObject room;
             int count = roomObjects.Length;
 
-            // Room shadows are extruded by a fixed distance of 3.
+            // The default extrusion of 3; each shadow mesh drawn sets its own ShadowExtrudeDist.
             Program.Game.ShaderEffects.ParamShadowExtrudeDist.SetValue(3.0f);
 
             for (int i = 0; i < count; i++)

@@ -13,30 +13,29 @@ namespace SelteRa.Tests
             Buttons.DPadUp, Buttons.DPadDown, Buttons.DPadLeft, Buttons.DPadRight, Buttons.A, Buttons.B, Buttons.X, Buttons.Y };
 
         /// <summary>
-        /// Presses the code's sequence on pad one, each press read by CheatCode.Update, after a
-        /// pause that ends any sequence begun before.
+        /// On Select Challenge, after a pause that ends any sequence begun before, presses the
+        /// code's sequence on pad one through the front end's own frames, as a player does.
         /// </summary>
         private static void Enter(CheatCode.Code code)
         {
-            for (int i = 0; i < 90; i++)
+            GameRunner.MainMenu();
+            GameRunner.Choose((int)MenuPageMain.Items.PlayChallenge);
+            for (int page = 0; page < 3; page++)
             {
-                Game.CheatCode.Update();
+                GameRunner.Press(Keys.Space);
             }
+            Assert.Equal(Menu.MenuPages.SelectChallenge, Game.Menu.MenuPageIndex);
+            GameRunner.Frames(90, GameRunner.Pad());
             foreach (ActionInput.Inputs input in code.Buttons)
             {
-                Game.GamePadState[0] = GameRunner.Pad(padButtons[input - ActionInput.Inputs.MenuUp]);
-                Game.CheatCode.Update();
-                Game.ActionInput.DebounceAll();
-                Game.GamePadState[0] = GameRunner.Pad();
-                Game.CheatCode.Update();
-                Game.ActionInput.DebounceAll();
+                GameRunner.Press(padButtons[input - ActionInput.Inputs.MenuUp]);
             }
+            Assert.Equal(GameState.Modes.Frontend, Game.GameState.Mode);
         }
 
         [Fact]
         public void CheatCodesToggleUnlocksInTheFullGameOnly()
         {
-            GameRunner.MainMenu();
             CheatCode.Code rooms = Game.CheatCode.Codes[1];
             Enter(rooms);
             Assert.False(rooms.Enabled);

@@ -51,6 +51,24 @@ namespace SelteRa.Tests
         }
 
         [Fact]
+        public void TheGuideArrowTurnsTowardTheNextPickup()
+        {
+            GameRunner.StartGame(MenuPageMain.Items.PlayChallenge, 0, 0);
+            while (!GameRunner.InSubMode(GameState.SubModes.InPlay))
+            {
+                GameRunner.Press(Keys.Space);
+            }
+            GameRunner.Frame(GameRunner.Pad());
+            Assert.True(Game.Communicate.ArrowEnabled);
+            Game.Communicate.CurrArrowAngle = Game.Communicate.ArrowAngle + 1.0f;
+            GameRunner.Frames(5, GameRunner.Pad());
+            Assert.InRange(System.Math.Abs(Helper.MinAngle(Game.Communicate.CurrArrowAngle, Game.Communicate.ArrowAngle)), 0.1f, 0.9f);
+            GameRunner.Frames(120, GameRunner.Pad());
+            Assert.InRange(System.Math.Abs(Helper.MinAngle(Game.Communicate.CurrArrowAngle, Game.Communicate.ArrowAngle)), 0.0f, 0.01f);
+            GameRunner.Draw();
+        }
+
+        [Fact]
         public void PauseFromTheKeyboardOffersItsItems()
         {
             GameRunner.StartGame(MenuPageMain.Items.PlayChallenge, 0, 0);
