@@ -430,7 +430,8 @@ namespace SelteRa
             {
                 return;
             }
-            // The cheat code reads the press before the menu acts on it and debounces it.
+            // The cheat code reads this frame's press before the menu acts on it: a page change
+            // debounces every input.
             cheatCode.Update();
             UpdateMain();
             slide.Update();
