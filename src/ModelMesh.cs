@@ -282,7 +282,7 @@ namespace SelteRa
                     // give 8. An IndexCount below 2 gives zero or a negative count.
                     case PrimitiveType.TriangleStrip:
                         graphicsDevice.DrawIndexedPrimitives(
-                            PrimitiveType.TriangleList,     // APIs compatible: OpenGL (TriangleList only), DirectX, and iOS GLKit
+                            PrimitiveType.TriangleStrip,    // APIs compatible: OpenGL, DirectX, and iOS GLKit
                             0,                              // base vertex i.e. positive offset from zero of vertex indices
                             0,                              // smallest index value to be used
                             VertexCount,                    // the number of verticies we will lookup in total for the range of indices
@@ -341,7 +341,7 @@ namespace SelteRa
                     // Here too, the count is IndexCount - 2, so 10 strip indices give 8.
                     case PrimitiveType.TriangleStrip:
                         graphicsDevice.DrawIndexedPrimitives(
-                            PrimitiveType.TriangleList,     // APIs compatible: OpenGL (TriangleList only), DirectX, and iOS GLKit
+                            PrimitiveType.TriangleStrip,    // APIs compatible: OpenGL, DirectX, and iOS GLKit
                             0,                              // base vertex i.e. positive offset from zero of vertex indices
                             0,                              // smallest index value to be used
                             VertexCount,                    // the number of verticies we will lookup in total for the range of indices
