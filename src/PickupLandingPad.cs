@@ -12,6 +12,8 @@ namespace SelteRa
 
         private const float Height = 0.15f;
 
+        private static PickupLandingPad landedPad;
+
 
         public PickupLandingPad()
         {
@@ -30,6 +32,8 @@ namespace SelteRa
             Pos = pos;
 
             MatrixPos = Matrix.CreateTranslation(pos);
+
+            landedPad = null;
 
             Asset = ResourceMeshes.Assets.None;
         }
@@ -70,18 +74,18 @@ namespace SelteRa
         {
             Matrix = MatrixPos;
 
-            // The flag is cleared before it is checked; if there is more than one pad, a pad
-            // updated later clears the result of one updated earlier.
-            Program.Game.Player.SetLandingPad(false, 0.0f);
-
+            // The flag is only cleared by the pad that set it, or when no pad has set it.
             float distToCentre;
 
-            if (PlayerInRange(Height, out distToCentre))
+            if (PlayerInRange(Height, out distToCentre) && Program.Game.Player.TouchingGround && Program.Game.Player.AtRest)
             {
-                if (Program.Game.Player.TouchingGround && Program.Game.Player.AtRest)
-                {
-                    Program.Game.Player.SetLandingPad(true, distToCentre);
-                }
+                Program.Game.Player.SetLandingPad(true, distToCentre);
+                landedPad = this;
+            }
+            else if (landedPad == null || landedPad == this)
+            {
+                Program.Game.Player.SetLandingPad(false, 0.0f);
+                landedPad = null;
             }
         }
 
