@@ -194,12 +194,11 @@ namespace SelteRa
 		//methods
 		public int FindAssetName(string assetName)
 		{
-			// This dereferences every slot, so it throws a NullReferenceException if any asset has
-			// not been loaded yet or has been released.
+			// Slots whose asset has not been loaded yet or has been released are skipped.
 			for(int n=1; n<textures.Length; n++)
 			{
 				// The comparison is ordinal and case-sensitive. -1 means the name was not found.
-				if(String.Compare(textures[n].AssetName, assetName)==0)
+				if(textures[n]!=null && String.Compare(textures[n].AssetName, assetName)==0)
 				{
 					return n;
 				}
