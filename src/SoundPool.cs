@@ -185,7 +185,7 @@ namespace SelteRa
         {
             // Only one slot is checked per Update, so queued sounds start in order and at most one
             // per frame.
-            if (head == tail) { return; }
+            if (head == tail && !waits[head].Valid) { return; }
 
             Wait wait = waits[head];
             if (wait.Valid)
