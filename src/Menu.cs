@@ -141,7 +141,7 @@ public void UnPause(int controllerIndexSet)
 {
   // Unpause only when one of the pressing controllers is in the current set; after Pause that set
   // holds the controllers that paused, so another pad cannot resume someone else's pause.
-  if(((int)controllerIndexSet&(int)playerIndexSet)!=0)
+  if((controllerIndexSet&playerIndexSet)!=0)
   {
     playerIndexSet = oldPausePlayerIndexSet;
     Disable();
@@ -477,7 +477,7 @@ public void Update()
       break;
     case MenuPages.MessageBox:
       if(menupage.ActiveOption==0)
-        switch((MenuPageMessageBox.References)menupage.Reference)
+        switch(menupage.Reference)
         {
         case MenuPageMessageBox.References.MainMenu:
           // Close before unpausing so the player set is back to the one Pause narrowed to; UnPause
@@ -520,7 +520,7 @@ public void Update()
           break;
         }
       else if(menupage.ActiveOption==1)
-        switch((MenuPageMessageBox.References)menupage.Reference)
+        switch(menupage.Reference)
         {
         default:
           MessageBoxClose();

@@ -127,9 +127,9 @@ namespace SelteRa
             levelStatic.RoomObjects[27] = new LevelStatic.RoomObject(new Vector3(-2.17999982833862f, -0, 2.28999996185303f), new Vector3(1.570796f, -0f, 0), ResourceMeshes.Assets.RoomDoor1Surround);
 
             levelStatic.RoomObjects[28] = new LevelStatic.RoomObject(new Vector3(-2.2f, 1.31f, 0.22f), new Vector3(1.570796f, 0.069813f, 0), ResourceMeshes.Assets.RoomPicture1, Level.FlagMasks.Colours);
-            levelStatic.RoomObjects[28].SetColours(new Vector3((float)0.8352941f, (float)0.6862745f, (float)0.68235296f), Vector3.Zero, Vector3.Zero, Vector3.Zero);
+            levelStatic.RoomObjects[28].SetColours(new Vector3(0.8352941f, 0.6862745f, 0.68235296f), Vector3.Zero, Vector3.Zero, Vector3.Zero);
             levelStatic.RoomObjects[29] = new LevelStatic.RoomObject(new Vector3(-2.2f, 1.31f, 1.08f), new Vector3(1.570796f, 0.069813f, 0), ResourceMeshes.Assets.RoomPicture1, Level.FlagMasks.Colours);
-            levelStatic.RoomObjects[29].SetColours(new Vector3((float)0.8666667f, (float)0.7176471f, (float)0.4627451f), Vector3.Zero, Vector3.Zero, Vector3.Zero);
+            levelStatic.RoomObjects[29].SetColours(new Vector3(0.8666667f, 0.7176471f, 0.4627451f), Vector3.Zero, Vector3.Zero, Vector3.Zero);
 
 
             lookAtPoints = new Vector3[4];
@@ -309,8 +309,8 @@ namespace SelteRa
         {
             Helicopter heli = Program.Game.Helicopters[ActiveOption];
 
-            Font font = (Font)Program.Game.Fonts.FontMainSmall;
-            Font fontOutline = (Font)Program.Game.Fonts.FontMainSmallOutline;
+            Font font = Program.Game.Fonts.FontMainSmall;
+            Font fontOutline = Program.Game.Fonts.FontMainSmallOutline;
 
             // This flag is true when the active option has neither Grey nor GreyHighlight set, so
             // the stats box is drawn in that case and the locked badge and unlock text are drawn

@@ -317,7 +317,7 @@ namespace SelteRa
                     textureIndexCurrent = Surfaces[i].TextureIndex;
                     
                     // Set this surface's texture
-                    Program.Game.ShaderEffects.ParamTexture.SetValue((Texture) Program.Game.ResourceTextures.GetTexture((ResourceTextures.Assets) textureIndexCurrent));
+                    Program.Game.ShaderEffects.ParamTexture.SetValue(Program.Game.ResourceTextures.GetTexture((ResourceTextures.Assets) textureIndexCurrent));
                     // The pass is applied again only after a texture change, because the new
                     // texture parameter reaches the device only through Apply.
                     Program.Game.Effect.CurrentTechnique.Passes[0].Apply();

@@ -53,7 +53,7 @@ namespace SelteRa
             Pos = pos;
             MatrixPos = Matrix.CreateTranslation(pos);
 
-            Asset = (ResourceMeshes.Assets)(small == true ? (int)ResourceMeshes.Assets.HoopSmall : (int)ResourceMeshes.Assets.Hoop);
+            Asset = small == true ? ResourceMeshes.Assets.HoopSmall : ResourceMeshes.Assets.Hoop;
 
             radius = small == true ? CollisionRadiusSmall : CollisionRadius;
 
@@ -176,7 +176,7 @@ namespace SelteRa
         {
             bool isNext = (FlagMask & Pickup.FlagMasks.Next) != 0 ? true : false;
 
-            Asset = (ResourceMeshes.Assets)(Small == true ? (int)ResourceMeshes.Assets.HoopSmall : (int)ResourceMeshes.Assets.Hoop);
+            Asset = Small == true ? ResourceMeshes.Assets.HoopSmall : ResourceMeshes.Assets.Hoop;
 
             if (isNext == true)
                 FlagMask |= FlagMasks.Collide;

@@ -31,7 +31,7 @@ namespace SelteRa
             bool next = (FlagMask & FlagMasks.Next) != 0;
 
             // Picks the mesh on every update, so a change to Small takes effect straight away.
-            Asset = (ResourceMeshes.Assets)((Small ? Asset = ResourceMeshes.Assets.TargetSmall : Asset = ResourceMeshes.Assets.Target));
+            Asset = Small ? ResourceMeshes.Assets.TargetSmall : ResourceMeshes.Assets.Target;
 
             if (next)
             {

@@ -100,7 +100,7 @@ namespace SelteRa
                         if (roomObjectIndex >= 0)
                         {
                             // After this the linked object no longer collides.
-                            Program.Game.Level.RoomObjects[(int)roomObjectIndex].FlagMask |= Level.FlagMasks.NoCollision;
+                            Program.Game.Level.RoomObjects[roomObjectIndex].FlagMask |= Level.FlagMasks.NoCollision;
                         }
 
                         SetAsPickedUp();
