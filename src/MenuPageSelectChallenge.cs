@@ -108,7 +108,7 @@ namespace SelteRa
             // locked-details layout.
             bool bitlistUnlocked = (this.Options[this.ActiveOption].FlagMask & (Option.FlagMasks.Grey | Option.FlagMasks.GreyHighlight)) == 0;
 
-            int row, poleft, top;
+            int row, ypos, top;
             int lineSpacing = 30;
 
             Challenge[] challengeList = Program.Game.Rooms[Program.Game.GameDetails.RoomIndex].Challenges;
@@ -127,16 +127,16 @@ namespace SelteRa
             this.DrawVerticalOptions(this.referenceChallengeMenu, referenceMenuSettings);
 
 
-            poleft = -6;
+            ypos = -6;
             // Rows are 36 pixels apart starting at -6, so each award icon lines up with its option
             // row. Locked rows show no award.
             for (row = 0; row < this.Options.Length; row++)
             {
                 if ((this.Options[row].FlagMask & (Option.FlagMasks.Grey | Option.FlagMasks.GreyHighlight)) == 0)
                 {
-                    Program.Game.DrawAwardSmall(this.referenceChallengeMenu.Point(164, poleft), challengeList[row].Award());
+                    Program.Game.DrawAwardSmall(this.referenceChallengeMenu.Point(164, ypos), challengeList[row].Award());
                 }
-                poleft += 36;
+                ypos += 36;
             }
 
 
@@ -164,7 +164,7 @@ namespace SelteRa
 
                 int textLeft;
                 textLeft = 200;
-                poleft = 20;
+                ypos = 20;
 
                 Challenge.TaskMasks taskMask = challenge.TaskMask;
                 int taskCount = 0;
@@ -187,15 +187,15 @@ namespace SelteRa
                     case 5: left = -taskSpace * 2; break;
                 }
 
-                if ((taskMask & Challenge.TaskMasks.Stars) != 0) { DrawPickup(ResourceTextures.Assets.HUDStar, left, poleft); left += taskSpace; }
-                if ((taskMask & Challenge.TaskMasks.Hoops) != 0) { DrawPickup(ResourceTextures.Assets.HUDHoop, left, poleft); left += taskSpace; }
-                if ((taskMask & Challenge.TaskMasks.Targets) != 0) { DrawPickup(ResourceTextures.Assets.HUDTarget, left, poleft); left += taskSpace; }
-                if ((taskMask & Challenge.TaskMasks.TouchPads) != 0) { DrawPickup(ResourceTextures.Assets.HUDTouchPad, left, poleft); left += taskSpace; }
-                if ((taskMask & Challenge.TaskMasks.HoverPads) != 0) { DrawPickup(ResourceTextures.Assets.HUDHoverPad, left, poleft); left += taskSpace; }
-                poleft += 52;
+                if ((taskMask & Challenge.TaskMasks.Stars) != 0) { DrawPickup(ResourceTextures.Assets.HUDStar, left, ypos); left += taskSpace; }
+                if ((taskMask & Challenge.TaskMasks.Hoops) != 0) { DrawPickup(ResourceTextures.Assets.HUDHoop, left, ypos); left += taskSpace; }
+                if ((taskMask & Challenge.TaskMasks.Targets) != 0) { DrawPickup(ResourceTextures.Assets.HUDTarget, left, ypos); left += taskSpace; }
+                if ((taskMask & Challenge.TaskMasks.TouchPads) != 0) { DrawPickup(ResourceTextures.Assets.HUDTouchPad, left, ypos); left += taskSpace; }
+                if ((taskMask & Challenge.TaskMasks.HoverPads) != 0) { DrawPickup(ResourceTextures.Assets.HUDHoverPad, left, ypos); left += taskSpace; }
+                ypos += 52;
 
 
-                top = poleft;
+                top = ypos;
                 fontMainOutline.DrawString(Program.Game.SpriteBatch, "Best Time", new Point(-textLeft + 10, top), this.referenceDetails);
                 fontMain.DrawString(Program.Game.SpriteBatch, "Best Time", new Point(-textLeft + 10, top), this.referenceDetails);
                 // A best time of 9998999 or more is treated as no recorded time and shows "-".
