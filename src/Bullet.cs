@@ -150,7 +150,7 @@ namespace SelteRa
                 float volume = Helper.Limit(0.6f - dist * 0.15f, 0.2f, 0.6f);
                 float vol = volume + Helper.RandFloatSigned() * 0.1f;
                 float pitch = Helper.RandFloatSigned() * 0.5f;
-                Program.Game.ResourceSounds.Play(ResourceSounds.Assets.ShootHit, 0.8f * vol, pitch);
+                Program.Game.ResourceSounds.Play(ResourceSounds.Assets.ShootHit, ResourceSounds.ShootHitVolume * vol, pitch);
             }
         }
         public void Update()

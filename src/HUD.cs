@@ -281,7 +281,7 @@ namespace SelteRa
                         if (assetReady != textureReady)
                         {
                             assetReady = textureReady;
-                            Program.Game.ResourceSounds.Play(ResourceSounds.Assets.ReadyGo, 1.0f);
+                            Program.Game.ResourceSounds.Play(ResourceSounds.Assets.ReadyGo, ResourceSounds.ReadyGoVolume);
                         }
                     }
                     else
@@ -308,7 +308,7 @@ namespace SelteRa
                             if (assetReady != textureReady)
                             {
                                 assetReady = textureReady;
-                                Program.Game.ResourceSounds.Play(ResourceSounds.Assets.Ready, 0.8f, -0.3f);
+                                Program.Game.ResourceSounds.Play(ResourceSounds.Assets.Ready, ResourceSounds.ReadyVolume, ResourceSounds.ReadyPitch);
                             }
                         }
                     }
@@ -326,7 +326,7 @@ namespace SelteRa
                         // re-arms it during the hidden phase or once the warning is gone.
                         if (soundTrigger == 0)
                         {
-                            Program.Game.ResourceSounds.Play(ResourceSounds.Assets.NotComplete, 0.8f, -0.25f);
+                            Program.Game.ResourceSounds.Play(ResourceSounds.Assets.NotComplete, ResourceSounds.NotCompleteVolume, -0.25f);
                             soundTrigger = 1;
                         }
                         mainFontOutline.DrawString(Program.Game.SpriteBatch, "Challenge not complete!", referenceNotComplete.Point(0, 0), Font.JustifyMasks.CentreX);

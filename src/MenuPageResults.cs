@@ -226,7 +226,7 @@ namespace SelteRa
                 if (soundTrigger == 0)
                 {
                     soundTrigger ++;
-                    Program.Game.ResourceSounds.Play(ResourceSounds.Assets.Ding, 0.6f);  
+                    Program.Game.ResourceSounds.Play(ResourceSounds.Assets.Ding, ResourceSounds.ResultDingVolume);  
                 }
 
                 fontOutline.DrawString(Program.Game.SpriteBatch, "Time",  Point.Zero   , referenceResultsLeft );
@@ -244,7 +244,7 @@ namespace SelteRa
                 if (soundTrigger == 1)
                 {
                     soundTrigger ++;
-                    Program.Game.ResourceSounds.Play(ResourceSounds.Assets.Ding, 0.6f);  
+                    Program.Game.ResourceSounds.Play(ResourceSounds.Assets.Ding, ResourceSounds.ResultDingVolume);  
                 }
                 
                 fontOutline.DrawString(Program.Game.SpriteBatch, "Landing",       new Point( 0, 40), referenceResultsLeft );
@@ -263,7 +263,7 @@ namespace SelteRa
                 if (soundTrigger == 2)
                 {
                     soundTrigger ++;
-                    Program.Game.ResourceSounds.Play(ResourceSounds.Assets.Ding, 0.6f);  
+                    Program.Game.ResourceSounds.Play(ResourceSounds.Assets.Ding, ResourceSounds.ResultDingVolume);  
                 }
 
                 fontOutline.DrawString(Program.Game.SpriteBatch, "Score", new Point(0, 80), referenceResultsLeft );
@@ -283,7 +283,7 @@ namespace SelteRa
                     // The higher ding plays only when there is at least one message row to show.
                     if (cycleLines != 0)
                     {
-                        Program.Game.ResourceSounds.Play(ResourceSounds.Assets.DingHigh, 1.0f);
+                        Program.Game.ResourceSounds.Play(ResourceSounds.Assets.DingHigh, ResourceSounds.ResultDingHighVolume);
                     }
                 }
 

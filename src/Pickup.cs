@@ -85,7 +85,7 @@ namespace SelteRa
         {
             // sound fx
             if (!PickedUp())
-                Program.Game.ResourceSounds.Play(ResourceSounds.Assets.Pickup, 0.6f);
+                Program.Game.ResourceSounds.Play(ResourceSounds.Assets.Pickup, ResourceSounds.PickupVolume);
 
             // Taking a pickup also sets Transparent, so from this point it is drawn only in a pass
             // whose mask includes DrawMasks.Transparent.

@@ -97,7 +97,7 @@ namespace SelteRa
                     if (Program.Game.Communicate.Count != 0 && Program.Game.Communicate.Count != soundTrigger)
                     {
                         soundTrigger = Program.Game.Communicate.Count;
-                        Program.Game.ResourceSounds.Play(ResourceSounds.Assets.Count, 1.0f);
+                        Program.Game.ResourceSounds.Play(ResourceSounds.Assets.Count, ResourceSounds.CountVolume);
                     }
 
                     hovertime += Game.updateTimeScale;

@@ -89,7 +89,7 @@ namespace SelteRa
                         {
                             soundTrigger = Program.Game.Communicate.Count;
 
-                            Program.Game.ResourceSounds.Play(ResourceSounds.Assets.Count, 1.0f);
+                            Program.Game.ResourceSounds.Play(ResourceSounds.Assets.Count, ResourceSounds.CountVolume);
                         }
                     }
 

@@ -451,7 +451,7 @@ namespace SelteRa
                     instance.Volume = Helper.Limit(vol * helicopter.Details.ScrapeVolume * Program.Game.ResourceSounds.MasterSoundEffectVolume, 0.0f, 1.0f);
                     // The pitch is clamped to the minimum, so the scrape loop always plays at its
                     // lowest pitch.
-                    instance.Pitch = Helper.Limit(-1.0f, -0.99999f, 0.99999f);
+                    instance.Pitch = Helper.Limit(-1.0f, ResourceSounds.PitchLow, ResourceSounds.PitchHigh);
                 }
             }
             else
@@ -465,7 +465,7 @@ namespace SelteRa
             if (soundTriggerStartup)
             {
                 soundTriggerStartup = false;
-                Program.Game.ResourceSounds.Play(ResourceSounds.Assets.Startup, 0.1f, -0.8f);
+                Program.Game.ResourceSounds.Play(ResourceSounds.Assets.Startup, ResourceSounds.StartupVolume, ResourceSounds.StartupPitch);
             }
 
             PlayScrapeSound();
@@ -515,7 +515,7 @@ namespace SelteRa
 
                     instance.Volume = Helper.Limit(vol * Program.Game.ResourceSounds.MasterSoundEffectVolume, 0.0f, 1.0f);
                     pitch += 0.1f;
-                    instance.Pitch = Helper.Limit(pitch, -0.99999f, 0.99999f);
+                    instance.Pitch = Helper.Limit(pitch, ResourceSounds.PitchLow, ResourceSounds.PitchHigh);
                 }
             }
             else
@@ -567,14 +567,14 @@ namespace SelteRa
                 return;
             }
 
-            float vol = Helper.Limit(1.0f * (0.9f + Helper.RandFloatSigned() * 0.1f), 0.0f, 1.0f);
-            float pitch = Helper.Limit(Helper.RandFloatSigned() * 0.5f, -0.99999f, 0.99999f);
+            float vol = Helper.Limit(ResourceSounds.BladeBreakVolume * (0.9f + Helper.RandFloatSigned() * 0.1f), 0.0f, 1.0f);
+            float pitch = Helper.Limit(Helper.RandFloatSigned() * 0.5f, ResourceSounds.PitchLow, ResourceSounds.PitchHigh);
             Program.Game.ResourceSounds.Play(ResourceSounds.Assets.BladeBreak1, vol, pitch);
 
             if (Helper.Rand(100) < 50)
             {
-                vol = Helper.Limit(1.0f * (0.9f + Helper.RandFloatSigned() * 0.1f), 0.0f, 1.0f);
-                pitch = Helper.Limit(Helper.RandFloatSigned() * 0.5f, -0.99999f, 0.99999f);
+                vol = Helper.Limit(ResourceSounds.BladeBreakVolume * (0.9f + Helper.RandFloatSigned() * 0.1f), 0.0f, 1.0f);
+                pitch = Helper.Limit(Helper.RandFloatSigned() * 0.5f, ResourceSounds.PitchLow, ResourceSounds.PitchHigh);
                 Program.Game.ResourceSounds.Play(ResourceSounds.Assets.BladeBreak2, vol, pitch, Helper.Rand(100) < 50 ? 0.025f : 0.05f);
             }
 
@@ -584,7 +584,7 @@ namespace SelteRa
             if ((flagMask & FlagMasks.BladeRearBroken) != 0 || Helper.Rand(100) < 25)
             {
                 flagMask |= FlagMasks.StopBlades;
-                Program.Game.ResourceSounds.Play(ResourceSounds.Assets.SpinDown, 0.25f);
+                Program.Game.ResourceSounds.Play(ResourceSounds.Assets.SpinDown, ResourceSounds.SpinDownVolume);
             }
 
             // The four fragments fly outward from offsets 0.13 from the hub, matching the four
@@ -604,8 +604,8 @@ namespace SelteRa
                 return;
             }
 
-            float vol = Helper.Limit(1.0f * (0.7f + Helper.RandFloatSigned() * 0.1f), 0.0f, 1.0f);
-            float pitch = Helper.Limit(Helper.RandFloatSigned() * 0.5f, -0.99999f, 0.99999f);
+            float vol = Helper.Limit(ResourceSounds.BladeBreakVolume * (0.7f + Helper.RandFloatSigned() * 0.1f), 0.0f, 1.0f);
+            float pitch = Helper.Limit(Helper.RandFloatSigned() * 0.5f, ResourceSounds.PitchLow, ResourceSounds.PitchHigh);
             Program.Game.ResourceSounds.Play(ResourceSounds.Assets.BladeBreak2, vol, pitch);
             
             flagMask |= FlagMasks.BladeRearBroken;
@@ -620,7 +620,7 @@ namespace SelteRa
 
         public void ChallengePickupsComplete()
         {
-            Program.Game.ResourceSounds.Play(ResourceSounds.Assets.AllPickups, 0.6f, 0.0f, 0.30f);
+            Program.Game.ResourceSounds.Play(ResourceSounds.Assets.AllPickups, ResourceSounds.AllPickupsVolume, 0.0f, ResourceSounds.AllPickupsDelay);
         }
 
         private void UpdateBlade()
@@ -806,7 +806,7 @@ namespace SelteRa
                     bullets[best].Set(verletMatrix, dirForward);
 
                     float pan = Helper.RandFloatSigned() * 0.1f;
-                    Program.Game.ResourceSounds.Play(ResourceSounds.Assets.Shoot, 1.0f, pan);
+                    Program.Game.ResourceSounds.Play(ResourceSounds.Assets.Shoot, ResourceSounds.ShootVolume, pan);
 
                     return true;
                 }

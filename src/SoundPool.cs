@@ -155,7 +155,7 @@ namespace SelteRa
             if (soundInstances.Length <= 1 || (soundInstances[tail].State == SoundState.Stopped && delay < 0.00001f))
             {
                 soundInstances[tail].Volume = Helper.Limit(volume, 0f, 1f);
-                soundInstances[tail].Pitch = Helper.Limit(pitch, -0.99999f, 0.99999f);
+                soundInstances[tail].Pitch = Helper.Limit(pitch, ResourceSounds.PitchLow, ResourceSounds.PitchHigh);
                 soundInstances[tail].Pan = panPos ? CalculatePan(pos) : 0f;
                 // IsLooped is set only when it changes, since XNA throws if it is changed on an
                 // instance that has already played.
@@ -194,7 +194,7 @@ namespace SelteRa
                 if (wait.Delay <= 0f && soundInstances[head].State == SoundState.Stopped)
                 {
                     soundInstances[head].Volume = Helper.Limit(wait.Volume, 0f, 1f);
-                    soundInstances[head].Pitch = Helper.Limit(wait.Pitch, -0.99999f, 0.99999f);
+                    soundInstances[head].Pitch = Helper.Limit(wait.Pitch, ResourceSounds.PitchLow, ResourceSounds.PitchHigh);
                     soundInstances[head].Pan = wait.Pan;
                     if (soundInstances[head].IsLooped != wait.IsLooped) { soundInstances[head].IsLooped = wait.IsLooped; }
                     soundInstances[head].Play();
