@@ -528,6 +528,10 @@ namespace SelteRa
             {
                 if (pickups != null)
                 {
+                    // The landing flag is cleared once before the pads are updated, so a pad
+                    // updated later cannot clear a landing found by an earlier one.
+                    Program.Game.Player.SetLandingPad(false, 0.0f);
+
                     for (int i = 0; i < pickups.Length; i++)
                     {
                         pickups[i].Update(verletObject);

@@ -12,8 +12,6 @@ namespace SelteRa
 
         private const float Height = 0.15f;
 
-        private static PickupLandingPad landedPad;
-
 
         public PickupLandingPad()
         {
@@ -32,8 +30,6 @@ namespace SelteRa
             Pos = pos;
 
             MatrixPos = Matrix.CreateTranslation(pos);
-
-            landedPad = null;
 
             Asset = ResourceMeshes.Assets.None;
         }
@@ -74,18 +70,15 @@ namespace SelteRa
         {
             Matrix = MatrixPos;
 
-            // The flag is only cleared by the pad that set it, or when no pad has set it.
+            // Level.Update clears the landing flag before the pads are updated; a pad only sets it.
             float distToCentre;
 
-            if (PlayerInRange(Height, out distToCentre) && Program.Game.Player.TouchingGround && Program.Game.Player.AtRest)
+            if (PlayerInRange(Height, out distToCentre))
             {
-                Program.Game.Player.SetLandingPad(true, distToCentre);
-                landedPad = this;
-            }
-            else if (landedPad == null || landedPad == this)
-            {
-                Program.Game.Player.SetLandingPad(false, 0.0f);
-                landedPad = null;
+                if (Program.Game.Player.TouchingGround && Program.Game.Player.AtRest)
+                {
+                    Program.Game.Player.SetLandingPad(true, distToCentre);
+                }
             }
         }
 
