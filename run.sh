@@ -5,9 +5,10 @@ set -e
 cd "$(dirname "$0")"
 dotnet build src/SelteRa.csproj -v quiet -nologo
 game="dotnet src/bin/Debug/net10.0/SelteRa.dll"
-# Without a sound card OpenAL plays to nothing instead of failing.
+# Without a sound card OpenAL plays to nothing instead of failing; the trailing comma lets it
+# load its other backends after that one, so the microphone list it is asked for can be made.
 if ! grep -q . /proc/asound/cards 2>/dev/null || grep -q 'no soundcards' /proc/asound/cards; then
-    export ALSOFT_DRIVERS=null
+    export ALSOFT_DRIVERS=null,
 fi
 if [ -z "$DISPLAY" ]; then
     exec xvfb-run -a -s "-screen 0 1280x720x24" sh -c "openbox & sleep 1; $game"

@@ -4,7 +4,7 @@
 set -e
 cd "$(dirname "$0")"
 if ! grep -q . /proc/asound/cards 2>/dev/null || grep -q 'no soundcards' /proc/asound/cards; then
-    export ALSOFT_DRIVERS=null
+    export ALSOFT_DRIVERS=null,
 fi
 if [ -z "$DISPLAY" ]; then
     exec xvfb-run -a -s "-screen 0 1280x720x24" sh -c "openbox & sleep 1; dotnet test tests/SelteRa.Tests"
