@@ -413,9 +413,10 @@ namespace SelteRa
             }
             public void SetInc(int oldValue, int newValue)
             {
-                // The step is the gap divided by 0.3, so one MoveTowards call covers about 0.3 of
-                // the gap. For example, going from 2 to 5 gives Inc = 10.
-                Inc = Math.Abs(oldValue - newValue) / 0.3f;
+                // The step is the gap divided by 0.3, so nine MoveTowards calls cover the gap. For
+                // example, going from 2 to 5 gives Inc = 10. Equal stats keep the step of Reset, 1,
+                // so a bar still moving from an earlier choice goes on to its target.
+                Inc = Math.Max(1, Math.Abs(oldValue - newValue) / 0.3f);
             }
             /// <summary>
             /// Each call moves Value by Inc toward endValue and clamps it so it never overshoots.

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
@@ -135,6 +136,29 @@ namespace SelteRa.Tests
             GameRunner.Press(Keys.Back);
             GameRunner.Press(Keys.Back);
             Assert.Equal(Menu.MenuPages.Main, Game.Menu.MenuPageIndex);
+        }
+
+        [Fact]
+        public void StatBarsReachTheNewChoiceWhenItChangesWhileTheyMove()
+        {
+            GameRunner.FullGame(() =>
+            {
+                Game.CheatCode.Codes[(int)CheatCode.Cheats.UnlockAllHelicopters].Enabled = true;
+                GameRunner.MainMenu();
+                GameRunner.Choose((int)MenuPageMain.Items.PlayChallenge);
+                GameRunner.Press(Keys.Space);
+                GameRunner.Choose(0, Keys.Left, Keys.Right);
+                GameRunner.Frames(30, GameRunner.Pad());
+
+                // Control goes 4, 3, 3: the second step starts while the bar still moves to 3.
+                GameRunner.Press(Keys.Right);
+                GameRunner.Press(Keys.Right);
+                GameRunner.Frames(30, GameRunner.Pad());
+
+                object control = typeof(MenuPageSelectHeli).GetField("displayControl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.Menu.MenuPageSelectHeli);
+                Assert.Equal(Game.Helicopters[2].Details.Control * 30, (float)control.GetType().GetField("Value").GetValue(control));
+                GameRunner.Choose(0, Keys.Left, Keys.Right);
+            });
         }
 
         [Fact]
