@@ -37,9 +37,8 @@ namespace SelteRa
 											new Vector3(-1,  1,  1)};
 
 		/// <summary>
-		/// Only the first three indices of each group of four are read as a face, because faces are
-		/// built by multiplying the index by 3. The fourth value in each group is therefore also
-		/// taken up as part of the next face.
+		/// Faces in groups of four, as CollisionStatic reads them: the first three indices of each
+		/// group set the face's plane, and the fourth is not read.
 		/// </summary>
 		public ushort[]					DefaultFaces = new ushort[] { 	4, 1, 5, 0,
 																		7, 6, 2, 0,
@@ -47,6 +46,16 @@ namespace SelteRa
 																		8, 5, 6, 0,
 																		7, 3, 4, 0,
 																		2, 6, 5, 0};
+
+		/// <summary>
+		/// The same six box faces as index triples, as CollisionDynamic reads them.
+		/// </summary>
+		public ushort[]					DefaultTriangleFaces = new ushort[] { 	4, 1, 5,
+																				7, 6, 2,
+																				3, 2, 1,
+																				8, 5, 6,
+																				7, 3, 4,
+																				2, 6, 5};
 
 		public ushort[]					DefaultEdges = new ushort[] { 	1, 2,
 																		2, 3,

@@ -74,7 +74,7 @@ namespace SelteRa
 		public CollisionDynamic(Vector3[] vertices, Vector3 scale, ushort[] faces, ushort[] edges)
 		{
 			//store data
-			this.faces = faces == null ? Program.Game.Collision.DefaultFaces : faces;
+			this.faces = faces == null ? Program.Game.Collision.DefaultTriangleFaces : faces;
 			// A null faces or edges argument falls back to the shared unit-box lists on
 			// Program.Game.Collision, so Program.Game must already exist when this is built.
 			this.edges = edges == null ? Program.Game.Collision.DefaultEdges : edges;
